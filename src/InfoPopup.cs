@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InfoPopup : PopupManager
+{
+	public override void Start()
+	{
+		base.Start();
+	}
+}
