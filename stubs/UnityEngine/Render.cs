@@ -1,0 +1,144 @@
+/*
+ * What the scripts see of drawing (nothing is drawn): an orthographic Camera that maps screen
+ * points to rays, Renderers with a Material each, SpriteRenderer, TextMesh and Animation.
+ */
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAlignment { Left, Center, Right }
+
+	// Orthographic, looking along +z. A screen point maps to the camera's x, y moved by its offset
+	// from the screen centre, 2 x orthographicSize / Screen.height world units a pixel.
+	public class Camera : Behaviour
+	{
+		public bool orthographic = true;
+		public float orthographicSize = 5f;
+		public float depth;
+
+		float UnitsPerPixel { get { return 2f * orthographicSize / Screen.height; } }
+
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), Vector3.forward);
+		}
+
+		// z of the screen point is the distance along +z from the camera.
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			Vector3 c = transform.position;
+			float unit = UnitsPerPixel;
+			return new Vector3(c.x + (position.x - Screen.width / 2f) * unit, c.y + (position.y - Screen.height / 2f) * unit, c.z + position.z);
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 c = transform.position;
+			float unit = UnitsPerPixel;
+			return new Vector3((position.x - c.x) / unit + Screen.width / 2f, (position.y - c.y) / unit + Screen.height / 2f, position.z - c.z);
+		}
+	}
+
+	public class Material : Object
+	{
+		Dictionary<string, float> floats = new Dictionary<string, float>();
+
+		public Color color = Color.white;
+
+		public Material() { name = "Material"; }
+
+		public Material(Material source)
+		{
+			name = source.name;
+			color = source.color;
+			floats = new Dictionary<string, float>(source.floats);
+		}
+
+		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
+
+		public float GetFloat(string propertyName)
+		{
+			float value;
+			return floats.TryGetValue(propertyName, out value) ? value : 0f;
+		}
+
+		public bool HasProperty(string propertyName) { return propertyName == "_Color" || floats.ContainsKey(propertyName); }
+	}
+
+	public class Renderer : Component
+	{
+		bool _enabled = true;
+		Material _material;
+
+		public bool enabled { get { return _enabled; } set { _enabled = value; } }
+		public string sortingLayerName = "Default";
+		public int sortingOrder;
+
+		// One material per renderer, made the first time it is asked for.
+		public Material material
+		{
+			get { if (_material == null) _material = new Material(); return _material; }
+			set { _material = value; }
+		}
+
+		public Material sharedMaterial { get { return material; } set { material = value; } }
+
+		// With a TextMesh: longest line (characters) x characterSize x scale wide, lines x 2 x
+		// characterSize x scale high. Otherwise the object's scale. Centred on the object.
+		public Bounds bounds
+		{
+			get
+			{
+				Transform t = transform;
+				Vector3 s = t.localScale;
+				TextMesh text = GetComponent<TextMesh>();
+				if (text == null) return new Bounds(t.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
+				int longest = 0, lines = 0;
+				if (!string.IsNullOrEmpty(text.text))
+				{
+					string[] parts = text.text.Split('\n');
+					lines = parts.Length;
+					foreach (string line in parts)
+						if (line.Length > longest) longest = line.Length;
+				}
+				return new Bounds(t.position, new Vector3(longest * text.characterSize * s.x, lines * 2f * text.characterSize * s.y, 0f));
+			}
+		}
+	}
+
+	public class MeshRenderer : Renderer { }
+
+	public class SpriteRenderer : Renderer
+	{
+		public Sprite sprite;
+		public Color color = Color.white;
+	}
+
+	// Adding a TextMesh also adds a MeshRenderer when the object has no Renderer yet.
+	public class TextMesh : Component
+	{
+		public string text = "";
+		public float characterSize = 1f;
+		public int fontSize;
+		public Font font;
+		public Color color = Color.white;
+		public TextAnchor anchor = TextAnchor.UpperLeft;
+		public TextAlignment alignment = TextAlignment.Left;
+		public float lineSpacing = 1f;
+
+		internal override void OnAdded()
+		{
+			if (GetComponent<Renderer>() == null) gameObject.AddComponent<MeshRenderer>();
+		}
+	}
+
+	// Kept for its enabled flag (the HUD bars blink with it); it plays nothing.
+	public class Animation : Behaviour
+	{
+		public bool isPlaying { get { return false; } }
+		public bool Play() { return false; }
+		public void Stop() { }
+	}
+}

@@ -1,0 +1,39 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+/// <summary>
+/// Plays a fresh game: the host in its own process, with its own save folder and a seed, fed the
+/// typed commands; returns what it printed.
+/// </summary>
+public class GameRun
+{
+	public readonly string DataHome = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+	public string Play(string commands, string options = "--seed 1")
+	{
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll") + " " + options);
+		start.RedirectStandardInput = true;
+		start.RedirectStandardOutput = true;
+		start.Environment["XDG_DATA_HOME"] = DataHome;
+		using (Process host = Process.Start(start))
+		{
+			var output = host.StandardOutput.ReadToEndAsync();
+			host.StandardInput.Write(commands.Replace("; ", "\n") + "\nquit\n");
+			host.StandardInput.Close();
+			if (!host.WaitForExit(240000))
+				host.Kill();
+			return output.Result;
+		}
+	}
+
+	/// <summary>The text of the last `show` line that starts with NAME: .</summary>
+	public static string Shown(string output, string name)
+	{
+		string found = null;
+		foreach (string line in output.Split('\n'))
+			if (line.StartsWith(name + ": "))
+				found = line.Substring(name.Length + 2).TrimEnd('\r');
+		return found;
+	}
+}
