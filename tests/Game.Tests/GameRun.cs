@@ -27,6 +27,17 @@ public class GameRun
 		}
 	}
 
+	/// <summary>
+	/// Values the game finds saved when it starts, one "TYPE KEY VALUE" each (TYPE i, f or s), as
+	/// PlayerPrefs keeps them.
+	/// </summary>
+	public GameRun Saved(params string[] values)
+	{
+		Directory.CreateDirectory(Path.Combine(DataHome, "Game"));
+		File.WriteAllText(Path.Combine(DataHome, "Game", "PlayerPrefs.txt"), string.Join("\n", values).Replace(' ', '\t') + "\n");
+		return this;
+	}
+
 	/// <summary>The text of the last `show` line that starts with NAME: .</summary>
 	public static string Shown(string output, string name)
 	{
