@@ -99,6 +99,9 @@ public static class Program
 		Console.WriteLine("interface: " + (ProjectReferences.currentInterface ? ProjectReferences.currentInterface.name : "none"));
 		PopupManager[] popups = (PopupManager[])UnityEngine.Object.FindObjectsOfType(typeof(PopupManager));
 		Console.WriteLine("popup: " + (popups.Length > 0 ? popups[0].name : "none"));
+		GameObject car = GameObject.Find("Car");
+		if (car)
+			Console.WriteLine("car: lane " + Mathf.RoundToInt((car.transform.position.x + 3f) / 2f));
 		foreach (TextMesh mesh in (TextMesh[])UnityEngine.Object.FindObjectsOfType(typeof(TextMesh)))
 			if (!string.IsNullOrEmpty(mesh.text))
 				Console.WriteLine(mesh.name + ": " + mesh.text.Replace("\n", "\\n"));
@@ -138,7 +141,7 @@ public static class Program
 		return Resources.Load<AudioClip>("Sounds/" + name);
 	}
 
-	static void BuildTitleScreen()
+	public static void BuildTitleScreen()
 	{
 		Cameras();
 		GameObject holder = Make("GeneralScriptsHolder", Vector3.zero);
@@ -161,7 +164,7 @@ public static class Program
 		Make("AdvertisementManager", Vector3.zero).AddComponent<AdvertisementManager>();
 	}
 
-	static void BuildMainScene()
+	public static void BuildMainScene()
 	{
 		Cameras();
 		int boti = LayerMask.NameToLayer("Boti");
