@@ -61,7 +61,7 @@ public class JobTests
 	public void ArrowKeysAndTheSteeringButtonsChangeLaneAndTheEdgesHold()
 	{
 		string output = new GameRun().Saved(NoTutorial).Play("wait 2; click PlayButton; wait 1; show; key LeftArrow; key LeftArrow; show; "
-			+ "click ButtonDr; click ButtonDr; click ButtonDr; click ButtonDr; show; click ButtonSt; show; key RightArrow; show");
+			+ "click ButtonDr; click ButtonDr; click ButtonDr; show; click ButtonDr; click ButtonSt; show; key RightArrow; show");
 		Assert.Equal(new[] { "lane 1", "lane 0", "lane 3", "lane 2", "lane 3" }, All(output, "car"));
 	}
 
@@ -114,7 +114,8 @@ public class JobTests
 		Assert.Equal(new[] { "InGameMenu", "InGameMenu", "none", "none", "none", "none" }, All(output, "popup"));
 		string[] time = All(output, "TimeText");
 		Assert.Equal(time[0], time[1]);
-		Assert.True(int.Parse(time[2]) < int.Parse(time[1]) && int.Parse(time[3]) > int.Parse(time[2]));
+		Assert.InRange(int.Parse(time[1]) - int.Parse(time[2]), 1, 3);
+		Assert.True(int.Parse(time[3]) > int.Parse(time[2]));
 		Assert.Equal(new[] { "none", "none", "none", "none", "TitleScreen", "Upgrades" }, All(output, "interface"));
 		Assert.Contains("i\tMusicVolume\t0", Saves(run));
 		Assert.Contains("i\tFxVolume\t0", Saves(run));
