@@ -129,6 +129,13 @@ public class GameManager : MonoBehaviour {
 	
 	public void CheckForReplayBonus() {
 		Debug.Log ("BONUSSSSSSS!!!!!");
+		if(int.TryParse(ReplayBonusManager.GetTimeDifference(), out int days)) {
+			todayBonus = ProjectReferences.bonusForReplay[Mathf.Min(days, ProjectReferences.bonusForReplay.Length - 1)];
+			tomorrowBonus = ProjectReferences.bonusForReplay[Mathf.Min(days + 1, ProjectReferences.bonusForReplay.Length - 1)];
+			ProjectReferences.coins += todayBonus;
+			SaveManager.Save(SaveManager.SavedItems.Coins, ProjectReferences.coins);
+			LoadPopup("BonusPopup");
+		}
 	}
 	
 	public void ShowTitleScreen() {

@@ -29,6 +29,10 @@ public class GameOverManager : MonoBehaviour{
 
 		SaveManager.CloudSave();
 
+		totalCoinsText = GameObject.Find ("TotalCoinsLabel").GetComponent<SpriteRenderer> ();
+		levelCoinsText = GameObject.Find ("LevelCoinsLabel").GetComponent<SpriteRenderer> ();
+		distanceText = GameObject.Find ("DistanceLabel").GetComponent<SpriteRenderer> ();
+		levelText = GameObject.Find ("LevelText").GetComponent<TextMesh> ();
 		//textul daca nu e english
 		if (TextManager.currentLanguage != SuportedLanguages.EN) {
 			Sprites = Resources.LoadAll<Sprite> ("Loc/" + TextManager.currentLanguage);
@@ -97,7 +101,6 @@ public class GameOverManager : MonoBehaviour{
 		
 		coinsValue = GameObject.Find ("CoinValueText").GetComponent<TextMesh> ();
 		coinsValue.text = ProjectReferences.coins.ToString ();
-		levelText = GameObject.Find ("LevelText").GetComponent<TextMesh> ();
 		levelText.text = ProjectReferences.currentLevel.ToString ();
 		levelCoinsValue = GameObject.Find ("CoinsLevel").GetComponent<TextMesh> ();
 		levelCoinsValue.text = ProjectReferences.levelCoins.ToString ();
