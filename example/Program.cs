@@ -105,6 +105,13 @@ public static class Program
 		foreach (BitmapFontLabel label in (BitmapFontLabel[])UnityEngine.Object.FindObjectsOfType(typeof(BitmapFontLabel)))
 			if (!string.IsNullOrEmpty(label.text))
 				Console.WriteLine(label.name + ": " + label.text.Replace("\n", "\\n"));
+		// what no text shows: the car's lane position and the playing sounds with their volumes
+		GameObject car = GameObject.Find("Car");
+		string line = "car: " + (car ? car.transform.position.x.ToString(System.Globalization.CultureInfo.InvariantCulture) : "none") + ", playing:";
+		foreach (AudioSource source in (AudioSource[])UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
+			if (source.isPlaying && source.clip)
+				line += " " + source.clip.name + " " + source.volume.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+		Console.WriteLine(line);
 	}
 
 	static GameObject Make(string name, Vector3 position, Transform parent = null)

@@ -76,7 +76,7 @@ public class Bot : MonoBehaviour {
     public float BotHit() {
         if(LevelManager.showTutorial) {
             LevelManager.nrOfCars++;
-            if(LevelManager.nrOfCars > 0 && !LevelManager.showTutorial2) {
+            if(LevelManager.nrOfCars > 0 && LevelManager.showTutorial1) {
                 LevelManager.showTutorial1 = false;
                 LevelManager.showTutorial2 = true;
                 // show reverse tutorial
