@@ -8,6 +8,8 @@ using Xunit;
 public class JobTests
 {
 	const string NoTutorial = "i showTutorial 0";
+	/// <summary>The daily bonus was paid today, so a later title load shows no BonusPopup.</summary>
+	static readonly string BonusPaidToday = "s sysString " + DateTime.Now.ToBinary();
 
 	/// <summary>Every shown value of NAME, in order.</summary>
 	static string[] All(string output, string name)
@@ -39,7 +41,7 @@ public class JobTests
 	{
 		string output = new GameRun().Saved(NoTutorial).Play("wait 2; click PlayButton; wait 1.5; show");
 		Assert.Contains("level: MainScene", output);
-		Assert.Contains("car: lane 1", output);
+		Assert.Contains("car: -1,", output);
 		Assert.Equal("0", GameRun.Shown(output, "CoinText"));
 		Assert.Equal("100", GameRun.Shown(output, "HealthText"));
 		Assert.InRange(int.Parse(GameRun.Shown(output, "TimeText")), 18, 19);
@@ -62,7 +64,7 @@ public class JobTests
 	{
 		string output = new GameRun().Saved(NoTutorial).Play("wait 2; click PlayButton; wait 1; show; key LeftArrow; key LeftArrow; show; "
 			+ "click ButtonDr; click ButtonDr; click ButtonDr; show; click ButtonDr; click ButtonSt; show; key RightArrow; show");
-		Assert.Equal(new[] { "lane 1", "lane 0", "lane 3", "lane 2", "lane 3" }, All(output, "car"));
+		Assert.Equal(new[] { "-1", "-3", "3", "1", "3" }, All(output, "car").Select(car => car.Split(',')[0]));
 	}
 
 	[Fact] // job 9
@@ -107,7 +109,7 @@ public class JobTests
 	[Fact] // job 12
 	public void InGameMenuPausesTogglesAndSavesSoundAndRestartsOrLeaves()
 	{
-		GameRun run = new GameRun().Saved(NoTutorial);
+		GameRun run = new GameRun().Saved(NoTutorial, BonusPaidToday);
 		string output = run.Play("wait 2; click PlayButton; wait 1; key Escape; wait 1; show; wait 2; show; click MusicButton; click SoundButton; click CloseButton; wait 2; show; "
 			+ "click MenuButton; wait 1; click RestartButton; wait 1; show; click MenuButton; wait 1; click MainMenuButton; wait 1; show; "
 			+ "click PlayButton; wait 1; click MenuButton; wait 1; click UpgradeButton; wait 1; show");
@@ -125,7 +127,7 @@ public class JobTests
 	public void UpgradesBuyAndSellAtRisingPricesAskForCoinsAndSave()
 	{
 		const string ToUpgrades = "click PlayButton; wait 1; click MenuButton; wait 1; click UpgradeButton; wait 1; ";
-		GameRun run = new GameRun().Saved(NoTutorial, "i Coins 50");
+		GameRun run = new GameRun().Saved(NoTutorial, BonusPaidToday, "i Coins 50");
 		string output = run.Play("wait 2; " + ToUpgrades + "click AddAcc; click AddTime; click AddTime; click AddLife; show; click AddAcc; wait 1; show; "
 			+ "click CloseButton; wait 1; click RemoveAcc; click RemoveTime; show; key Escape; wait 1; show; "
 			+ ToUpgrades + "click CloseButtonUpgrades; wait 1; show; " + ToUpgrades + "click PlayGameButton; wait 1; show");
@@ -143,7 +145,7 @@ public class JobTests
 	[Fact] // job 14, in French
 	public void SettingsToggleMusicAndSoundReTextTheScreenByLanguageAndSaveOnClose()
 	{
-		GameRun run = new GameRun().Saved("i CurrentLanguage 1");
+		GameRun run = new GameRun().Saved("i CurrentLanguage 1", BonusPaidToday);
 		string output = run.Play("wait 2; click SettingsButton; wait 1; show; click MusicButtonSettings; click SoundButtonSettings; show; click NextLanguageButton; show; "
 			+ "click PreviousLanguageButton; click PreviousLanguageButton; show; click CloseButtonSettings; wait 1; show; click SettingsButton; wait 1; show; key Escape; wait 1; show");
 		Assert.Equal(new[] { "Musique\u00a0: activée", "Musique\u00a0: désactivée", "Música: desactivada", "Music: Off", "Music: Off" }, All(output, "MusicButtonTextNew"));
