@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,12 +18,6 @@ public class RulesTests
 	}
 
 	static void Frames(int count) { for (int i = 0; i < count; i++) Application.RunFrame(); }
-
-	// CustomTween's calls are internal to the game's assembly.
-	static bool Tween(CustomTween tween, string method, params object[] args)
-	{
-		return (bool)typeof(CustomTween).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tween, args);
-	}
 
 	class Calls : MonoBehaviour { public int done; void Done() { done++; } }
 
@@ -177,12 +170,12 @@ public class RulesTests
 		Calls calls = holder.AddComponent<Calls>();
 		GameObject moved = new GameObject("Moved");
 
-		Assert.False(Tween(tween, "CustomTweenType", "NoSuchTween", moved, 1f, 2f, 3f, 0.1f, iTween.EaseType.linear, false, "Done", holder, 0f, ""));
+		Assert.False(tween.CustomTweenType("NoSuchTween", moved, 1f, 2f, 3f, 0.1f, iTween.EaseType.linear, false, "Done", holder, 0f, ""));
 		Frames(10);
 		Assert.Equal(new Vector3(1, 2, 3), moved.transform.position);
 		Assert.Equal(1, calls.done);
-		Assert.True(Tween(tween, "CustomTweenType", "ScaleTo", moved, 2f, 2f, 2f, 0.1f, iTween.EaseType.linear, false, "Done", holder, 0f, ""));
-		Assert.False(Tween(tween, "CustomFadeType", "NoSuchFade", holder, 0f, 0.1f, "linear", "Done", 0f, ""));
+		Assert.True(tween.CustomTweenType("ScaleTo", moved, 2f, 2f, 2f, 0.1f, iTween.EaseType.linear, false, "Done", holder, 0f, ""));
+		Assert.False(tween.CustomFadeType("NoSuchFade", holder, 0f, 0.1f, "linear", "Done", 0f, ""));
 		Assert.Null(holder.GetComponent<iTween>());
 		UnityEngine.Object.DestroyImmediate(holder);
 		UnityEngine.Object.DestroyImmediate(moved);
