@@ -7,6 +7,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public static class Program
@@ -36,7 +37,7 @@ public static class Program
 			switch (words[0])
 			{
 				case "wait":
-					int frames = (int)Math.Round(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) * 60);
+					int frames = (int)Math.Round(float.Parse(words[1], CultureInfo.InvariantCulture) * 60);
 					for (int f = 0; f < frames && !Application.quitRequested; f++)
 						Application.RunFrame();
 					break;
@@ -49,7 +50,7 @@ public static class Program
 					break;
 				case "touch":
 					Touch touch = new Touch();
-					touch.position = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
+					touch.position = new Vector2(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
 					touch.phase = TouchPhase.Began;
 					Input.SetFrameInput(null, false, Input.mousePosition, new[] { touch });
 					Application.RunFrame();
@@ -107,10 +108,10 @@ public static class Program
 				Console.WriteLine(label.name + ": " + label.text.Replace("\n", "\\n"));
 		// what no text shows: the car's lane position and the playing sounds with their volumes
 		GameObject car = GameObject.Find("Car");
-		string line = "car: " + (car ? car.transform.position.x.ToString(System.Globalization.CultureInfo.InvariantCulture) : "none") + ", playing:";
+		string line = "car: " + (car ? car.transform.position.x.ToString(CultureInfo.InvariantCulture) : "none") + ", playing:";
 		foreach (AudioSource source in (AudioSource[])UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
 			if (source.isPlaying && source.clip)
-				line += " " + source.clip.name + " " + source.volume.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture);
+				line += " " + source.clip.name + " " + source.volume.ToString("0.00", CultureInfo.InvariantCulture);
 		Console.WriteLine(line);
 	}
 
