@@ -7,10 +7,9 @@ using UnityEngine;
 
 public static class PlayerPrefsX
 {
-	public static bool SetBool(string name, bool value)
+	public static void SetBool(string name, bool value)
 	{
 		PlayerPrefs.SetInt(name, value ? 1 : 0);
-		return true;
 	}
 
 	public static bool GetBool(string name)
@@ -18,20 +17,18 @@ public static class PlayerPrefsX
 		return PlayerPrefs.GetInt(name, 0) == 1;
 	}
 
-	public static bool SetFloatArray(string key, float[] floatArray)
+	public static void SetFloatArray(string key, float[] floatArray)
 	{
 		if (floatArray == null) floatArray = new float[0];
 		string[] parts = new string[floatArray.Length];
 		for (int i = 0; i < floatArray.Length; i++)
 			parts[i] = floatArray[i].ToString("R", CultureInfo.InvariantCulture);
 		PlayerPrefs.SetString(key, string.Join("|", parts));
-		return true;
 	}
 
 	// A missing key (or an unreadable value) gives an empty array.
 	public static float[] GetFloatArray(string key)
 	{
-		if (!PlayerPrefs.HasKey(key)) return new float[0];
 		string stored = PlayerPrefs.GetString(key, "");
 		if (stored == "") return new float[0];
 		string[] parts = stored.Split('|');

@@ -12,8 +12,8 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInQuint, easeOutQuint, easeInExpo, easeOutExpo, easeInBounce, easeOutBounce, easeInElastic, easeOutElastic }
-	public enum LoopType { none, loop, pingPong }
+	public enum EaseType { linear, easeOutQuad, easeOutQuint, easeInExpo, easeOutExpo, easeInBounce, easeOutElastic }
+	public enum LoopType { none, pingPong }
 
 	enum Kind { Move, Scale, Rotate, Color }
 	enum Mode { To, From, By }
@@ -46,9 +46,8 @@ public class iTween : MonoBehaviour
 	static void Launch(GameObject target, Hashtable args, Kind kind, Mode mode)
 	{
 		if (target == null) return;
-		if (args == null) args = new Hashtable();
 		foreach (iTween old in target.GetComponents<iTween>())
-			if (old != null && old.kind == kind && !old.stopped) { old.stopped = true; Destroy(old); }
+			if (old.kind == kind && !old.stopped) { old.stopped = true; Destroy(old); }
 		iTween t = target.AddComponent<iTween>();
 		t.Setup(args, kind, mode);
 	}
@@ -76,7 +75,8 @@ public class iTween : MonoBehaviour
 		begun = true;
 		if (kind == Kind.Color) { cStart = ReadColor(); cEnd = TargetColor(cStart); return; }
 		vStart = ReadVector();
-		Vector3[] path = args["path"] as Vector3[];
+		// CustomMoveTo puts one point under "position", more under "path": both are followed as a path.
+		Vector3[] path = (args["path"] ?? args["position"]) as Vector3[];
 		if (kind == Kind.Move && path != null && path.Length > 0)
 		{
 			points = new Vector3[path.Length + 1];
@@ -109,18 +109,14 @@ public class iTween : MonoBehaviour
 			Apply(Ease(ease, Clamp01((clock - delay) / duration)));
 			return;
 		}
-		// The end: set the exact end value.
+		// The end: set the exact end value; pingPong goes back the same way, without end.
 		if (kind == Kind.Color) WriteColor(cEnd); else WriteVector(vEnd);
-		if (loop != LoopType.none)
+		if (loop == LoopType.pingPong)
 		{
 			clock = delay;
-			if (loop == LoopType.pingPong)
-			{
-				Vector3 v = vStart; vStart = vEnd; vEnd = v; vDelta = vDelta * -1f;
-				Color c = cStart; cStart = cEnd; cEnd = c;
-				if (points != null) Array.Reverse(points);
-			}
-			else Apply(0f);
+			Vector3 v = vStart; vStart = vEnd; vEnd = v; vDelta = vDelta * -1f;
+			Color c = cStart; cStart = cEnd; cEnd = c;
+			if (points != null) Array.Reverse(points);
 			return;
 		}
 		stopped = true;
@@ -129,7 +125,7 @@ public class iTween : MonoBehaviour
 		if (method == null || method.ToString() == "") return;
 		object given = args["oncompletetarget"];
 		GameObject receiver = given == null ? gameObject : given as GameObject;
-		if (receiver != null) receiver.SendMessage(method.ToString(), SendMessageOptions.DontRequireReceiver);
+		if (receiver != null) receiver.SendMessage(method.ToString(), null, SendMessageOptions.DontRequireReceiver);
 	}
 
 	void Apply(float e)
@@ -158,19 +154,11 @@ public class iTween : MonoBehaviour
 		return points[points.Length - 1];
 	}
 
-	// End value from the start value: "position" for moves, else x/y/z replace those axes
-	// (RotateBy adds x/y/z whole turns).
+	// End value from the start value: x/y/z replace those axes (RotateBy adds x/y/z whole turns).
 	Vector3 TargetVector(Vector3 from)
 	{
 		if (mode == Mode.By)
 			return from + new Vector3(Axis("x", 0f), Axis("y", 0f), Axis("z", 0f)) * 360f;
-		if (kind == Kind.Move && args.Contains("position"))
-		{
-			object p = args["position"];
-			if (p is Vector3) return (Vector3)p;
-			Vector3[] arr = p as Vector3[];
-			if (arr != null && arr.Length > 0) return arr[arr.Length - 1];
-		}
 		return new Vector3(Axis("x", from.x), Axis("y", from.y), Axis("z", from.z));
 	}
 
@@ -243,18 +231,11 @@ public class iTween : MonoBehaviour
 	{
 		switch (type)
 		{
-			case EaseType.easeInQuad: return t * t;
 			case EaseType.easeOutQuad: return 1f - (1f - t) * (1f - t);
-			case EaseType.easeInOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
-			case EaseType.easeInCubic: return t * t * t;
-			case EaseType.easeOutCubic: return 1f - Pow(1f - t, 3f);
-			case EaseType.easeInQuint: return Pow(t, 5f);
 			case EaseType.easeOutQuint: return 1f - Pow(1f - t, 5f);
 			case EaseType.easeInExpo: return t <= 0f ? 0f : Pow(2f, 10f * (t - 1f));
 			case EaseType.easeOutExpo: return t >= 1f ? 1f : 1f - Pow(2f, -10f * t);
 			case EaseType.easeInBounce: return 1f - Bounce(1f - t);
-			case EaseType.easeOutBounce: return Bounce(t);
-			case EaseType.easeInElastic: return 1f - Elastic(1f - t);
 			case EaseType.easeOutElastic: return Elastic(t);
 			default: return t;
 		}

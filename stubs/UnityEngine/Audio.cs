@@ -11,8 +11,6 @@ namespace UnityEngine
 		public float pitch = 1f;
 		public bool loop;
 		public bool playOnAwake = true;
-		public bool mute;
-		public float time;
 
 		public bool isPlaying { get; private set; }
 
@@ -22,9 +20,9 @@ namespace UnityEngine
 			set { _volume = value < 0f ? 0f : (value > 1f ? 1f : value); }
 		}
 
-		// Play plays only with a clip; Stop rewinds, Pause keeps the place.
+		// Play plays only with a clip.
 		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; time = 0f; }
+		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
 
 		// A one-shot overlays the source and does not change its clip or isPlaying; any clip, null too.

@@ -18,14 +18,12 @@ using System.Xml.Serialization;
 
 namespace UnityEngine
 {
-	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
+	public enum SendMessageOptions { DontRequireReceiver = 1 }
 
 	public class Object
 	{
 		internal string objName = "";
 		internal bool destroyed, dying;
-
-		public Object() { }
 
 		[XmlIgnore]
 		public string name
@@ -55,14 +53,11 @@ namespace UnityEngine
 
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
+		// The callers keep root game objects.
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject g = target as GameObject;
-			if ((object)g == null && target is Component) g = ((Component)target).go;
-			if (Dead(g)) return;
-			Transform t = g.tr;
-			while ((object)t.parentT != null) t = t.parentT;
-			t.go.keep = true;
+			if (!Dead(g)) g.keep = true;
 		}
 
 		// Only prefabs (loaded from Resources) can be copied: the copy is built again from the prefab file.
@@ -70,12 +65,9 @@ namespace UnityEngine
 		{
 			if (Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject g = original as GameObject;
-			if ((object)g == null && original is Component) g = ((Component)original).go;
 			if ((object)g == null || g.source == null)
 				throw new NotSupportedException("Instantiate: only prefabs loaded with Resources.Load can be copied here, not " + original);
-			GameObject copy = Prefab.Instantiate(g);
-			if (original is Component) return copy.GetComponent(original.GetType());
-			return copy;
+			return Prefab.Instantiate(g);
 		}
 
 		// Enabled components of active game objects (Behaviours only when enabled), as an array of that type.
@@ -94,10 +86,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class ScriptableObject : Object
-	{
-		public ScriptableObject() { }
-	}
+	public class ScriptableObject : Object { }
 
 	public sealed class GameObject : Object
 	{
@@ -109,12 +98,7 @@ namespace UnityEngine
 		internal bool selfActive = true, isAsset, keep;
 		internal System.Xml.Linq.XElement source;   // prefab element this object was built from
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		internal GameObject(string name, bool asset)
 		{
@@ -170,12 +154,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-			return null;
-		}
-
 		public T[] GetComponents<T>()
 		{
 			List<T> list = new List<T>();
@@ -190,19 +168,13 @@ namespace UnityEngine
 			return null;
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-		// Calls the method of that name (zero or one parameter) on every MonoBehaviour of an active object.
+		// Calls the method of that name (zero or one parameter) on every MonoBehaviour of an active
+		// object; no receiver, no call (the stand-ins send with DontRequireReceiver only).
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
-			bool received = false;
 			if (activeInHierarchy)
 				foreach (Component c in components.ToArray())
-					if (c is MonoBehaviour && !c.destroyed && Engine.Send(c, methodName, value)) received = true;
-			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+					if (c is MonoBehaviour && !c.destroyed) Engine.Send(c, methodName, value);
 		}
 	}
 
@@ -218,13 +190,6 @@ namespace UnityEngine
 		internal virtual void OnAdded() { }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
 	}
 
 	public class Transform : Component
@@ -248,21 +213,24 @@ namespace UnityEngine
 		}
 		public Vector3 localScale { get { return scale; } set { scale = value; } }
 
-		public Transform parent { get { return parentT; } set { SetParent(value, true); } }
-		public void SetParent(Transform p) { SetParent(p, true); }
-
-		public void SetParent(Transform p, bool worldPositionStays)
+		// Setting the parent keeps the world position and angles.
+		public Transform parent
 		{
-			if (ReferenceEquals(p, parentT)) return;
-			for (Transform t = p; (object)t != null; t = t.parentT)
-				if (ReferenceEquals(t, this)) { Debug.LogError("SetParent: a transform cannot be its own ancestor"); return; }
-			Vector3 wp = position, we = eulerAngles;
-			bool before = go.activeInHierarchy;
-			if ((object)parentT != null) parentT.children.Remove(this);
-			parentT = p;
-			if ((object)p != null) p.children.Add(this);
-			if (worldPositionStays) { position = wp; eulerAngles = we; }
-			Engine.HierarchyChanged(go, before);
+			get { return parentT; }
+			set
+			{
+				if (ReferenceEquals(value, parentT)) return;
+				for (Transform t = value; (object)t != null; t = t.parentT)
+					if (ReferenceEquals(t, this)) { Debug.LogError("SetParent: a transform cannot be its own ancestor"); return; }
+				Vector3 wp = position, we = eulerAngles;
+				bool before = go.activeInHierarchy;
+				if ((object)parentT != null) parentT.children.Remove(this);
+				parentT = value;
+				if ((object)value != null) value.children.Add(this);
+				position = wp;
+				eulerAngles = we;
+				Engine.HierarchyChanged(go, before);
+			}
 		}
 
 		public int childCount { get { return children.Count; } }
@@ -280,22 +248,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal IEnumerator routine;
 		internal MonoBehaviour owner;
 		internal bool done;
-		internal Coroutine waitFor;
-		internal double until;
 		internal int frame;   // first frame it may resume in
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal float seconds;
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -327,21 +285,6 @@ namespace UnityEngine
 		{
 			if (destroyed) return;
 			Engine.invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.now + time, repeat = repeatRate });
-		}
-
-		public void CancelInvoke() { CancelInvoke(null); }
-		public void CancelInvoke(string methodName)
-		{
-			foreach (Engine.Invocation i in Engine.invokes)
-				if (ReferenceEquals(i.target, this) && (methodName == null || i.method == methodName)) i.cancelled = true;
-		}
-
-		public bool IsInvoking() { return IsInvoking(null); }
-		public bool IsInvoking(string methodName)
-		{
-			foreach (Engine.Invocation i in Engine.invokes)
-				if (ReferenceEquals(i.target, this) && !i.cancelled && (methodName == null || i.method == methodName)) return true;
-			return false;
 		}
 	}
 
@@ -382,10 +325,8 @@ namespace UnityEngine
 
 		static void Invoke(Component target, MethodInfo m, object[] args)
 		{
-			object result;
-			try { result = m.Invoke(target, args); }
-			catch (TargetInvocationException e) { Debug.LogError(e.InnerException); return; }
-			if (result is IEnumerator && target is MonoBehaviour) ((MonoBehaviour)target).StartCoroutine((IEnumerator)result);
+			try { m.Invoke(target, args); }
+			catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
 		}
 
 		// A message without argument (Awake, Update, Invoke targets...): MonoBehaviours only.
@@ -398,7 +339,7 @@ namespace UnityEngine
 		}
 
 		// SendMessage: a one-parameter method that takes the value, else a method without parameters.
-		internal static bool Send(Component c, string name, object value)
+		internal static void Send(Component c, string name, object value)
 		{
 			MethodInfo none = null;
 			foreach (MethodInfo m in Methods(c.GetType(), name))
@@ -406,11 +347,9 @@ namespace UnityEngine
 				ParameterInfo[] ps = m.GetParameters();
 				if (ps.Length == 0) { if (none == null) none = m; continue; }
 				Type pt = ps[0].ParameterType;
-				if (value == null ? !pt.IsValueType : pt.IsInstanceOfType(value)) { Invoke(c, m, new object[] { value }); return true; }
+				if (value == null ? !pt.IsValueType : pt.IsInstanceOfType(value)) { Invoke(c, m, new object[] { value }); return; }
 			}
-			if (none == null) return false;
-			Invoke(c, none, null);
-			return true;
+			if (none != null) Invoke(c, none, null);
 		}
 
 		// OnEnable/OnDisable when (enabled and active in the hierarchy) changes, once Awake has run.
@@ -501,39 +440,26 @@ namespace UnityEngine
 					GameObject.live.Remove(x);
 				}
 			}
-			else if (obj is Transform)
-			{
-				obj.dying = false;
-				Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
-			}
-			else if (obj is Component)
+			else
 			{
 				Component c = (Component)obj;
 				if (c.onEnabled) { c.onEnabled = false; Call(c, "OnDisable"); }
 				if (c.awoken) Call(c, "OnDestroy");
 				Kill(c);
 			}
-			else obj.destroyed = true;
 		}
 
-		// Advances a coroutine if it is due: `yield return null` waits one frame, a Coroutine or
-		// IEnumerator waits for that routine to end, WaitForSeconds for that much frame time.
+		// Advances a coroutine if it is due: the scripts only `yield return null`, which waits one frame.
 		internal static void Step(Coroutine co)
 		{
 			if (co.done) return;
 			if (co.owner.destroyed) { co.done = true; return; }
-			if (co.frame > Time.frame || Time.now + 1e-5 < co.until) return;
-			if (co.waitFor != null && !co.waitFor.done) return;
-			co.waitFor = null;
+			if (co.frame > Time.frame) return;
 			bool more;
 			try { more = co.routine.MoveNext(); }
 			catch (Exception e) { Debug.LogError(e); more = false; }
 			if (!more || co.owner.destroyed) { co.done = true; return; }
 			co.frame = inFrame ? Time.frame + 1 : Time.frame;
-			object y = co.routine.Current;
-			if (y is Coroutine) co.waitFor = (Coroutine)y;
-			else if (y is IEnumerator) co.waitFor = co.owner.StartCoroutine((IEnumerator)y);
-			else if (y is WaitForSeconds) co.until = Time.now + ((WaitForSeconds)y).seconds;
 		}
 
 		static bool Running(MonoBehaviour m)

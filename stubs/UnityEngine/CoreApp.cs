@@ -102,26 +102,22 @@ namespace UnityEngine
 		}
 	}
 
-	// Frame time: every frame lasts 1/60 s (times timeScale).
+	// Frame time: every frame lasts 1/60 s; nothing scales time.
 	public static class Time
 	{
 		internal static double now;
 		internal static int frame;
 
-		public static float timeScale { get; set; } = 1f;
-		public static float deltaTime { get { return timeScale / 60f; } }
-		public static float time { get { return (float)now; } }
+		public static float timeScale { get { return 1f; } }
+		public static float deltaTime { get { return 1f / 60f; } }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
 	}
 
 	// No device: the activity indicator does nothing.
@@ -143,9 +139,9 @@ namespace UnityEngine
 		public static int height { get { return 720; } }
 	}
 
+	// Only built for GUI.Button, which draws nothing: nothing reads it.
 	public struct Rect
 	{
-		public float x, y, width, height;
-		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+		public Rect(float x, float y, float width, float height) { }
 	}
 }

@@ -11,8 +11,7 @@ namespace UnityEngine
 {
 	public class TextAsset : Object
 	{
-		string content = "";
-		public TextAsset() { }
+		string content;
 		public TextAsset(string text) { content = text; }
 		public string text { get { return content; } }
 	}
@@ -72,7 +71,7 @@ namespace UnityEngine
 			string name = Path.GetFileNameWithoutExtension(file);
 			switch (Path.GetExtension(file).ToLowerInvariant())
 			{
-				case ".prefab": o = Prefab.Asset(XDocument.Load(file).Root, name); break;
+				case ".prefab": o = Prefab.Asset(XDocument.Load(file).Root); break;
 				case ".xml":
 				case ".txt": o = new TextAsset(File.ReadAllText(file)); break;
 				default: o = new AudioClip(); break;
@@ -83,30 +82,22 @@ namespace UnityEngine
 		}
 	}
 
-	// A prefab file is XML: nested <GameObject name= layer= position= rotation= scale= active=> elements;
-	// any other element adds the component of that class name (from any loaded assembly) and its
-	// attributes set the component's fields or properties of those names.
+	// A prefab file is XML: nested <GameObject name= layer= position=> elements; any other element
+	// adds the component of that class name (from any loaded assembly) and its attributes set the
+	// component's public fields or properties of those names.
 	internal static class Prefab
 	{
 		static Dictionary<string, Type> types = new Dictionary<string, Type>();
 
 		// The asset: not live, not found by GameObject.Find, no life cycle.
-		internal static GameObject Asset(XElement root, string fileName)
-		{
-			GameObject g = Build(root, null, true);
-			if (root.Attribute("name") == null) g.objName = fileName;
-			return g;
-		}
+		internal static GameObject Asset(XElement root) { return Build(root, null, true); }
 
-		// A live copy: built inactive, then activated, so Awake on the root sees the whole tree.
+		// A live copy: built with its root inactive, then activated, so Awake on the root sees the whole tree.
 		internal static GameObject Instantiate(GameObject original)
 		{
 			GameObject g = Build(original.source, null, false);
 			g.objName = original.objName + "(Clone)";
-			g.source = original.source;
-			bool active = g.selfActive;
-			g.selfActive = false;
-			g.SetActive(active);
+			g.SetActive(true);
 			return g;
 		}
 
@@ -116,10 +107,9 @@ namespace UnityEngine
 				throw new FormatException("Prefab: expected a GameObject element, found <" + e.Name.LocalName + ">");
 			GameObject g = new GameObject((string)e.Attribute("name") ?? "GameObject", asset);
 			g.source = e;
-			// Root objects start inactive so nothing wakes up before the tree is complete.
+			// The root stays inactive so nothing wakes up before the tree is complete.
 			if (parent == null) g.selfActive = false;
 			else { g.tr.parentT = parent; parent.children.Add(g.tr); }
-			bool active = true;
 			foreach (XAttribute a in e.Attributes())
 			{
 				switch (a.Name.LocalName)
@@ -130,9 +120,6 @@ namespace UnityEngine
 						g.layer = int.TryParse(a.Value, out layer) ? layer : LayerMask.NameToLayer(a.Value);
 						break;
 					case "position": g.tr.localPosition = (Vector3)Convert(a.Value, typeof(Vector3)); break;
-					case "rotation": g.tr.localEulerAngles = (Vector3)Convert(a.Value, typeof(Vector3)); break;
-					case "scale": g.tr.localScale = (Vector3)Convert(a.Value, typeof(Vector3)); break;
-					case "active": active = bool.Parse(a.Value); break;
 					default: throw new FormatException("Prefab: unknown GameObject attribute '" + a.Name.LocalName + "' on " + g.objName);
 				}
 			}
@@ -143,7 +130,6 @@ namespace UnityEngine
 				Component c = type == typeof(Transform) ? g.tr : g.AddComponent(type);
 				foreach (XAttribute a in child.Attributes()) Set(c, a.Name.LocalName, a.Value);
 			}
-			g.selfActive = active;
 			return g;
 		}
 
@@ -170,15 +156,11 @@ namespace UnityEngine
 
 		static void Set(Component c, string member, string value)
 		{
-			const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-			for (Type t = c.GetType(); t != null; t = t.BaseType)
-			{
-				FieldInfo f = t.GetField(member, flags);
-				if (f != null) { f.SetValue(c, Convert(value, f.FieldType)); return; }
-				PropertyInfo p = t.GetProperty(member, flags);
-				if (p != null && p.CanWrite) { p.SetValue(c, Convert(value, p.PropertyType)); return; }
-			}
-			throw new FormatException("Prefab: " + c.GetType().Name + " has no field or property '" + member + "'");
+			FieldInfo f = c.GetType().GetField(member);
+			PropertyInfo p = c.GetType().GetProperty(member);
+			if (f != null) f.SetValue(c, Convert(value, f.FieldType));
+			else if (p != null && p.CanWrite) p.SetValue(c, Convert(value, p.PropertyType));
+			else throw new FormatException("Prefab: " + c.GetType().Name + " has no public field or property '" + member + "'");
 		}
 
 		static object Convert(string s, Type type)
@@ -187,13 +169,9 @@ namespace UnityEngine
 			if (type == typeof(string)) return s;
 			if (type == typeof(float)) return float.Parse(s, inv);
 			if (type == typeof(int)) return int.Parse(s, inv);
-			if (type == typeof(double)) return double.Parse(s, inv);
 			if (type == typeof(bool)) return bool.Parse(s);
-			if (type.IsEnum) return Enum.Parse(type, s, true);
-			if (type == typeof(LayerMask)) return (LayerMask)int.Parse(s, inv);
 			float[] n = s.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, inv)).ToArray();
 			if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0f);
-			if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
 			if (type == typeof(Color)) return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1f);
 			throw new FormatException("Prefab: cannot set a value of type " + type.Name + " from \"" + s + "\"");
 		}

@@ -16,11 +16,10 @@ namespace UnityEngine
 		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began = 0, Ended = 3 }
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
 	}

@@ -18,8 +18,6 @@ namespace UnityEngine
 
 		int mask;
 
-		public int value { get { return mask; } set { mask = value; } }
-
 		public static implicit operator int(LayerMask m) { return m.mask; }
 		public static implicit operator LayerMask(int i) { LayerMask m; m.mask = i; return m; }
 
@@ -27,26 +25,11 @@ namespace UnityEngine
 		// the same one every time it is asked for (-1 once all 32 are taken).
 		public static int NameToLayer(string layerName)
 		{
-			if (layerName == null) return -1;
-			lock (layers)
-			{
-				int layer;
-				if (layers.TryGetValue(layerName, out layer)) return layer;
-				if (nextLayer > 31) return -1;
-				layers[layerName] = nextLayer;
-				return nextLayer++;
-			}
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int m = 0;
-			foreach (string n in layerNames)
-			{
-				int layer = NameToLayer(n);
-				if (layer >= 0) m |= 1 << layer;
-			}
-			return m;
+			int layer;
+			if (layers.TryGetValue(layerName, out layer)) return layer;
+			if (nextLayer > 31) return -1;
+			layers[layerName] = nextLayer;
+			return nextLayer++;
 		}
 	}
 
@@ -83,44 +66,23 @@ namespace UnityEngine
 
 	public struct RaycastHit
 	{
-		Collider _collider;
-		Vector3 _point;
-		float _distance;
+		internal Collider hitCollider;
 
-		internal RaycastHit(Collider collider, Vector3 point, float distance)
-		{
-			_collider = collider;
-			_point = point;
-			_distance = distance;
-		}
-
-		public Collider collider { get { return _collider; } }
-		public Vector3 point { get { return _point; } }
-		public float distance { get { return _distance; } }
-		public Transform transform { get { return _collider != null ? _collider.transform : null; } }
+		public Collider collider { get { return hitCollider; } }
 	}
 
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 1 << 2;
-		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = ~0;
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			return Cast(ray.origin, ray.direction, maxDistance, layerMask, out hitInfo);
 		}
 
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit;
-			return Linecast(start, end, out hit, layerMask);
-		}
-
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers)
+		public static bool Linecast(Vector3 start, Vector3 end, int layerMask)
 		{
 			Vector3 d = end - start;
-			return Cast(start, d.normalized, d.magnitude, layerMask, out hitInfo);
+			RaycastHit hit;
+			return Cast(start, d.normalized, d.magnitude, layerMask, out hit);
 		}
 
 		// Every collider put on a live object, in the order they were added (destroyed ones are
@@ -137,16 +99,14 @@ namespace UnityEngine
 			bool found = false;
 			foreach (Collider c in colliders)
 			{
-				if (c.destroyed || !c.enabled) continue;
-				int layer = c.gameObject.layer;
-				if (layer < 0 || layer > 31 || (layerMask & (1 << layer)) == 0 || !c.gameObject.activeInHierarchy) continue;
+				if (!Usable(c) || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
 				Bounds b = c.bounds;
 				Vector3 lo = b.min, hi = b.max;
 				if (origin.x >= lo.x && origin.x <= hi.x && origin.y >= lo.y && origin.y <= hi.y && origin.z >= lo.z && origin.z <= hi.z) continue;
 				float t;
 				if (!Slab(origin, dir, lo, hi, out t) || t > maxDistance || t >= best) continue;
 				best = t;
-				hitInfo = new RaycastHit(c, origin + dir * t, t);
+				hitInfo.hitCollider = c;
 				found = true;
 			}
 			return found;
@@ -181,7 +141,6 @@ namespace UnityEngine
 		{
 			public Collider trigger;
 			public Collider other;
-			public GameObject owner;
 		}
 
 		sealed class PairComparer : IEqualityComparer<Contact>
@@ -211,7 +170,7 @@ namespace UnityEngine
 				{
 					if (i == j || ReferenceEquals(all[i].gameObject, all[j].gameObject)) continue;
 					if (!boxes[i].Intersects(boxes[j])) continue;
-					Contact c = new Contact { trigger = all[i], other = all[j], owner = all[i].gameObject };
+					Contact c = new Contact { trigger = all[i], other = all[j] };
 					now.Add(c);
 					nowSet.Add(c);
 				}
@@ -221,10 +180,11 @@ namespace UnityEngine
 				if (!nowSet.Contains(c)) gone.Add(c);
 			HashSet<Contact> before = contacts;
 			contacts = nowSet;
+			// SendMessage skips an object destroyed or made inactive meanwhile.
 			foreach (Contact c in gone)
-				if (c.owner != null) c.owner.SendMessage("OnTriggerExit", c.other, SendMessageOptions.DontRequireReceiver);
+				c.trigger.gameObject.SendMessage("OnTriggerExit", c.other, SendMessageOptions.DontRequireReceiver);
 			foreach (Contact c in now)
-				if (c.owner != null) c.owner.SendMessage(before.Contains(c) ? "OnTriggerStay" : "OnTriggerEnter", c.other, SendMessageOptions.DontRequireReceiver);
+				c.trigger.gameObject.SendMessage(before.Contains(c) ? "OnTriggerStay" : "OnTriggerEnter", c.other, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

@@ -1,8 +1,8 @@
 /*
  * PlayerPrefs of the engine stand-in: typed values in memory, read the first time they are needed
- * from "PlayerPrefs.txt" in Application.persistentDataPath and written back there by Save (the
- * folder is made then). One entry a line: type letter (i, f, s), tab, key, tab, value; backslash,
- * tab and line breaks in keys and strings are escaped.
+ * from "PlayerPrefs.txt" in Application.persistentDataPath and written back there by Save. One
+ * entry a line: type letter (i, f, s), tab, key, tab, value (the scripts' keys and strings hold no
+ * tabs or line breaks).
  */
 using System;
 using System.Collections.Generic;
@@ -37,7 +37,6 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue = "") { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); }
 
 		public static void Save()
@@ -47,10 +46,9 @@ namespace UnityEngine
 			{
 				string type = pair.Value is int ? "i" : pair.Value is float ? "f" : "s";
 				string value = pair.Value is float ? ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture)
-					: pair.Value is int ? ((int)pair.Value).ToString(CultureInfo.InvariantCulture) : Escape((string)pair.Value);
-				text.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(value).Append('\n');
+					: pair.Value is int ? ((int)pair.Value).ToString(CultureInfo.InvariantCulture) : (string)pair.Value;
+				text.Append(type).Append('\t').Append(pair.Key).Append('\t').Append(value).Append('\n');
 			}
-			Directory.CreateDirectory(Application.persistentDataPath);
 			string temp = FilePath + ".tmp";
 			File.WriteAllText(temp, text.ToString(), new UTF8Encoding(false));
 			File.Move(temp, FilePath, true);
@@ -64,35 +62,14 @@ namespace UnityEngine
 			{
 				string[] parts = line.Split('\t');
 				if (parts.Length != 3) continue;
-				string key = Unescape(parts[1]);
+				string key = parts[1];
 				int i;
 				float f;
 				if (parts[0] == "i" && int.TryParse(parts[2], NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) result[key] = i;
 				else if (parts[0] == "f" && float.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out f)) result[key] = f;
-				else if (parts[0] == "s") result[key] = Unescape(parts[2]);
+				else if (parts[0] == "s") result[key] = parts[2];
 			}
 			return result;
-		}
-
-		static string Escape(string s)
-		{
-			return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r");
-		}
-
-		static string Unescape(string s)
-		{
-			StringBuilder b = new StringBuilder();
-			for (int i = 0; i < s.Length; i++)
-			{
-				char c = s[i];
-				if (c == '\\' && i + 1 < s.Length)
-				{
-					char n = s[++i];
-					b.Append(n == 't' ? '\t' : n == 'n' ? '\n' : n == 'r' ? '\r' : n);
-				}
-				else b.Append(c);
-			}
-			return b.ToString();
 		}
 	}
 }

@@ -7,30 +7,20 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
-
 	// Orthographic, looking along +z. A screen point maps to the camera's x, y moved by its offset
 	// from the screen centre, 2 x orthographicSize / Screen.height world units a pixel.
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
-		public float depth;
 
 		float UnitsPerPixel { get { return 2f * orthographicSize / Screen.height; } }
 
+		// The ray starts at the camera's z.
 		public Ray ScreenPointToRay(Vector3 position)
-		{
-			return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), Vector3.forward);
-		}
-
-		// z of the screen point is the distance along +z from the camera.
-		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
 			Vector3 c = transform.position;
 			float unit = UnitsPerPixel;
-			return new Vector3(c.x + (position.x - Screen.width / 2f) * unit, c.y + (position.y - Screen.height / 2f) * unit, c.z + position.z);
+			return new Ray(new Vector3(c.x + (position.x - Screen.width / 2f) * unit, c.y + (position.y - Screen.height / 2f) * unit, c.z), Vector3.forward);
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
@@ -47,15 +37,6 @@ namespace UnityEngine
 
 		public Color color = Color.white;
 
-		public Material() { name = "Material"; }
-
-		public Material(Material source)
-		{
-			name = source.name;
-			color = source.color;
-			floats = new Dictionary<string, float>(source.floats);
-		}
-
 		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
 
 		public float GetFloat(string propertyName)
@@ -63,16 +44,12 @@ namespace UnityEngine
 			float value;
 			return floats.TryGetValue(propertyName, out value) ? value : 0f;
 		}
-
-		public bool HasProperty(string propertyName) { return propertyName == "_Color" || floats.ContainsKey(propertyName); }
 	}
 
 	public class Renderer : Component
 	{
-		bool _enabled = true;
 		Material _material;
 
-		public bool enabled { get { return _enabled; } set { _enabled = value; } }
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
 
@@ -82,8 +59,6 @@ namespace UnityEngine
 			get { if (_material == null) _material = new Material(); return _material; }
 			set { _material = value; }
 		}
-
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 
 		// With a TextMesh: longest line (characters) x characterSize x scale wide, lines x 2 x
 		// characterSize x scale high. Otherwise the object's scale. Centred on the object.
@@ -121,12 +96,8 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public float characterSize = 1f;
-		public int fontSize;
 		public Font font;
 		public Color color = Color.white;
-		public TextAnchor anchor = TextAnchor.UpperLeft;
-		public TextAlignment alignment = TextAlignment.Left;
-		public float lineSpacing = 1f;
 
 		internal override void OnAdded()
 		{
@@ -135,10 +106,5 @@ namespace UnityEngine
 	}
 
 	// Kept for its enabled flag (the HUD bars blink with it); it plays nothing.
-	public class Animation : Behaviour
-	{
-		public bool isPlaying { get { return false; } }
-		public bool Play() { return false; }
-		public void Stop() { }
-	}
+	public class Animation : Behaviour { }
 }
