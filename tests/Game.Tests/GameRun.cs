@@ -38,6 +38,12 @@ public class GameRun
 		return this;
 	}
 
+	/// <summary>What the game saved, as PlayerPrefs keeps it.</summary>
+	public string Saves()
+	{
+		return File.ReadAllText(Path.Combine(DataHome, "Game", "PlayerPrefs.txt"));
+	}
+
 	/// <summary>The text of the last `show` line that starts with NAME: .</summary>
 	public static string Shown(string output, string name)
 	{

@@ -17,11 +17,6 @@ public class JobTests
 		return output.Split('\n').Where(l => l.StartsWith(name + ": ")).Select(l => l.Substring(name.Length + 2).TrimEnd('\r')).ToArray();
 	}
 
-	static string Saves(GameRun run)
-	{
-		return File.ReadAllText(Path.Combine(run.DataHome, "Game", "PlayerPrefs.txt"));
-	}
-
 	[Fact] // job 1
 	public void StartClosesTheAdLoadsTheTitleThroughTheTransitionLoopsMusicAndMarksFirstRunOnce()
 	{
@@ -33,7 +28,7 @@ public class JobTests
 		Assert.Contains("START LOOP SOUND", output);
 		Assert.Equal(new[] { "TitleScreen", "TitleScreen" }, All(output, "interface"));
 		Assert.Single(output.Split('\n'), l => l.StartsWith("FirstRun value saved"));
-		Assert.Contains("i\tFirstRun\t0", Saves(run));
+		Assert.Contains("i\tFirstRun\t0", run.Saves());
 	}
 
 	[Fact] // job 2
@@ -87,8 +82,8 @@ public class JobTests
 		Assert.Equal((7 + levelCoins).ToString(), GameRun.Shown(output, "CoinValueText"));
 		Assert.Equal("0", GameRun.Shown(output, "LevelText"));
 		Assert.StartsWith("Use your coins to upgrade", GameRun.Shown(output, "HelpTextNew"));
-		Assert.Contains("f\tTotalScore\t" + distance + "\n", Saves(run));
-		Assert.Contains("i\tCoins\t" + (7 + levelCoins) + "\n", Saves(run));
+		Assert.Contains("f\tTotalScore\t" + distance + "\n", run.Saves());
+		Assert.Contains("i\tCoins\t" + (7 + levelCoins) + "\n", run.Saves());
 
 		output = new GameRun().Saved(NoTutorial, "f MaxLife 20", "i FirstUpgrade 1").Play("wait 2; click PlayButton; wait 12; show");
 		Assert.Contains("interface: GameOver", output);
@@ -119,8 +114,8 @@ public class JobTests
 		Assert.InRange(int.Parse(time[1]) - int.Parse(time[2]), 1, 3);
 		Assert.True(int.Parse(time[3]) > int.Parse(time[2]));
 		Assert.Equal(new[] { "none", "none", "none", "none", "TitleScreen", "Upgrades" }, All(output, "interface"));
-		Assert.Contains("i\tMusicVolume\t0", Saves(run));
-		Assert.Contains("i\tFxVolume\t0", Saves(run));
+		Assert.Contains("i\tMusicVolume\t0", run.Saves());
+		Assert.Contains("i\tFxVolume\t0", run.Saves());
 	}
 
 	[Fact] // job 13
@@ -138,7 +133,7 @@ public class JobTests
 		Assert.Equal(new[] { "none", "NotEnoughMoneyPopup", "none" }, All(output, "popup").Take(3));
 		Assert.Equal(new[] { "TitleScreen", "TitleScreen", "none" }, All(output, "interface").Skip(3));
 		Assert.Equal("Time", GameRun.Shown(output.Substring(0, output.IndexOf("key Escape")), "TimeTextNew"));
-		string saves = Saves(run);
+		string saves = run.Saves();
 		Assert.True(saves.Contains("f\tMaxTime\t21\n") && saves.Contains("f\tMaxLife\t101\n") && saves.Contains("f\tAcceleration\t10\n") && saves.Contains("i\tCoins\t25\n"), saves);
 	}
 
@@ -151,7 +146,7 @@ public class JobTests
 		Assert.Equal(new[] { "Musique\u00a0: activée", "Musique\u00a0: désactivée", "Música: desactivada", "Music: Off", "Music: Off" }, All(output, "MusicButtonTextNew"));
 		Assert.Equal(new[] { "Son\u00a0: activé", "Son\u00a0: désactivé", "Sonido: desactivado", "Sound: Off", "Sound: Off" }, All(output, "SoundButtonTextNew"));
 		Assert.Equal(new[] { "Settings", "Settings", "Settings", "Settings", "TitleScreen", "Settings", "TitleScreen" }, All(output, "interface"));
-		string saves = Saves(run);
+		string saves = run.Saves();
 		Assert.True(saves.Contains("i\tCurrentLanguage\t0\n") && saves.Contains("i\tMusicVolume\t0\n") && saves.Contains("i\tFxVolume\t0\n"), saves);
 	}
 

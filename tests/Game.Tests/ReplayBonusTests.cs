@@ -5,8 +5,6 @@ using Xunit;
 
 public class ReplayBonusTests
 {
-	static string Save(GameRun run) => File.ReadAllText(Path.Combine(run.DataHome, "Game", "PlayerPrefs.txt"));
-
 	[Fact]
 	public void SecondTitleLoadPaysTheFirstBonusAndAnotherLoadThatDayPaysNothing()
 	{
@@ -19,7 +17,7 @@ public class ReplayBonusTests
 		Assert.Single(Regex.Matches(output, "load popup BonusPopup"));
 		Assert.Equal("TitleScreen", GameRun.Shown(output, "interface"));
 		Assert.Equal("none", GameRun.Shown(output, "popup"));
-		Assert.Contains("Coins\t100\n", Save(run));
+		Assert.Contains("Coins\t100\n", run.Saves());
 	}
 
 	[Fact]
@@ -30,7 +28,7 @@ public class ReplayBonusTests
 		Assert.Contains("popup: BonusPopup", output);
 		Assert.Contains(" 200 ", GameRun.Shown(output, "Bonus1Text"));
 		Assert.Contains(" 300 ", GameRun.Shown(output, "Bonus2Text"));
-		Assert.Contains("Coins\t200\n", Save(run));
+		Assert.Contains("Coins\t200\n", run.Saves());
 	}
 
 	[Fact]

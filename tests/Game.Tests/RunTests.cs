@@ -46,7 +46,7 @@ public class RunTests
 		Assert.True(0 < bot && bot < obstacle && obstacle < bonus && bonus < done);
 		Assert.Equal("12", GameRun.Shown(output.Substring(0, done), "TimeText"));
 		Assert.DoesNotContain("SHOW TUTORIAL", output.Substring(done));
-		Assert.Contains("i\tshowTutorial\t0", File.ReadAllText(Path.Combine(run.DataHome, "Game", "PlayerPrefs.txt")));
+		Assert.Contains("i\tshowTutorial\t0", run.Saves());
 		Assert.Contains("scene loaded-> MainScene", output.Substring(output.IndexOf("> click RestartButton")));
 	}
 
@@ -99,7 +99,7 @@ public class RunTests
 		(string output, GameRun run) = Drive.Value;
 		Assert.Single(output.Split('\n'), line => line.StartsWith("Achievement: Kill10ConsecutiveCars"));
 		Assert.Equal(10, Number(Shows(output.Substring(output.IndexOf("Achievement: Kill10ConsecutiveCars")))[0], "CoinText"));
-		Assert.Contains("i\tKill10ConsecutiveCars\t1", File.ReadAllText(Path.Combine(run.DataHome, "Game", "PlayerPrefs.txt")));
+		Assert.Contains("i\tKill10ConsecutiveCars\t1", run.Saves());
 	}
 
 	[Fact]
