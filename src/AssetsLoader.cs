@@ -1,13 +1,15 @@
 /*
  * Loads popups and interfaces from Resources and runs the loading transition around interface and
  * level changes. A transition covers the screen (LoadingScript), then, while it is covered, destroys
- * the old interface or loads the level and instantiates the new interface, then uncovers and raises
+ * the old interface or asks for the level and waits for the next frame, when the level is loaded
+ * (Unity loads it after the current frame), and instantiates the new interface, then uncovers and raises
  * LoadingEvents.NewInterfaceLoadingDone with the new interface (null after a bare level load).
  * LoadNewLevel also raises LoadingEvents.MiddleTransitionReached once the level is loaded and, when
  * continueTransition is false, stays covered until ContinueLevelTransition is called.
  * A request made while a transition runs is ignored.
  */
 using UnityEngine;
+using System.Collections;
 
 public class AssetsLoader : MonoBehaviour {
 
@@ -82,11 +84,23 @@ public class AssetsLoader : MonoBehaviour {
 		if(newLevelName != null) {
 			Debug.Log("Assets loader -> load level " + newLevelName);
 			Application.LoadLevel(newLevelName);
-		} else if(oldInterface) {
+			StartCoroutine(LevelLoaded());
+			return;
+		}
+		if(oldInterface) {
 			Destroy(oldInterface);
 		}
-		oldInterface = null;
+		MiddleReached();
+	}
 
+	// The level is loaded after the current frame finishes: the transition goes on in the next frame.
+	IEnumerator LevelLoaded() {
+		yield return null;
+		MiddleReached();
+	}
+
+	void MiddleReached() {
+		oldInterface = null;
 		if(newInterfaceName != null) {
 			newInterface = LoadFromResources("Interfaces/", newInterfaceName);
 		}

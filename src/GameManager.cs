@@ -129,7 +129,8 @@ public class GameManager : MonoBehaviour {
 	
 	public void CheckForReplayBonus() {
 		Debug.Log ("BONUSSSSSSS!!!!!");
-		if(int.TryParse(ReplayBonusManager.GetTimeDifference(), out int days)) {
+		int days = 0;
+		if(int.TryParse(ReplayBonusManager.GetTimeDifference(), out days)) {
 			todayBonus = ProjectReferences.bonusForReplay[Mathf.Min(days, ProjectReferences.bonusForReplay.Length - 1)];
 			tomorrowBonus = ProjectReferences.bonusForReplay[Mathf.Min(days + 1, ProjectReferences.bonusForReplay.Length - 1)];
 			ProjectReferences.coins += todayBonus;

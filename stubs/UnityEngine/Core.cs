@@ -1,11 +1,12 @@
 // A plain stand-in for the Unity engine, so the game's scripts build and run on .NET without
 // Unity (the engine itself is not rebuilt). It implements only what the scripts and the host
 // call: objects, game objects and transforms, the life cycle of components in Unity's order,
-// messages by name, levels, resources and prefabs (Core*.cs), and the maths, physics, rendering
+// messages by name, levels (loaded after the frame that asks for them, as in Unity), resources and prefabs (Core*.cs), and the maths, physics, rendering
 // data, input, audio and prefs in the neighbouring files. Nothing is drawn or played.
 //
 // Its own members that Unity lacks:
 //   Application.RegisterScene(string name, System.Action build)  scene builder run by LoadLevel(name)
+//                                                                at the end of the frame, as in Unity
 //   Application.platform setter                                  (default RuntimePlatform.LinuxPlayer)
 //   Application.quitRequested                                    set true by Application.Quit()
 //   Application.RunFrame()                                       runs one frame in Unity's order
@@ -500,6 +501,8 @@ namespace UnityEngine
 				Object[] doomed = pendingDestroy.ToArray();
 				pendingDestroy.Clear();
 				foreach (Object o in doomed) DestroyNow(o);
+
+				Application.LoadPendingLevel();
 
 				Input.EndFrame();
 			}

@@ -8,8 +8,7 @@ namespace UnityEngine
 {
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8,
-		Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17, WP8Player = 21
+		OSXEditor, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, WP8Player
 	}
 
 	public enum SystemLanguage
@@ -34,23 +33,33 @@ namespace UnityEngine
 		// The host's builder for a level: LoadLevel(name) runs it.
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
-		// Destroys every root object not kept by DontDestroyOnLoad at once, then runs the level's builder.
-		// Awake/OnEnable of the objects the builder makes run when it returns, as after a scene load.
+		// As in Unity, the level is not loaded at once: the request is kept and the level is loaded after
+		// the current frame finishes (LoadPendingLevel, at the end of RunFrame).
 		public static void LoadLevel(string name)
 		{
-			Action build;
-			if (!scenes.TryGetValue(name, out build))
+			if (!scenes.ContainsKey(name))
 			{
 				Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been registered.");
 				return;
 			}
+			pendingLevel = name;
+		}
+
+		static string pendingLevel;
+
+		// Destroys every root object not kept by DontDestroyOnLoad, then runs the level's builder.
+		// Awake/OnEnable of the objects the builder makes run when it returns, as after a scene load.
+		internal static void LoadPendingLevel()
+		{
+			string name = pendingLevel;
+			if (name == null) return;
+			pendingLevel = null;
 			foreach (GameObject g in GameObject.live.ToArray())
 				if (!g.destroyed && (object)g.tr.parentT == null && !g.keep) Engine.DestroyNow(g);
 			loadedLevelName = name;
 			Engine.loading++;
-			try { build(); }
+			try { scenes[name](); }
 			finally { Engine.loading--; }
-			if (Engine.loading > 0) return;
 			foreach (GameObject g in GameObject.live.ToArray())
 			{
 				if (g.destroyed || (object)g.tr.parentT != null) continue;
@@ -58,7 +67,7 @@ namespace UnityEngine
 			}
 		}
 
-		// One frame: Start, Update, coroutines, Invokes, LateUpdate, triggers, destroys, input reset, time.
+		// One frame: Start, Update, coroutines, Invokes, LateUpdate, triggers, destroys, level load, input reset, time.
 		public static void RunFrame() { Engine.RunFrame(); }
 
 		static readonly Dictionary<string, SystemLanguage> languages = new Dictionary<string, SystemLanguage>

@@ -27,7 +27,7 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		static readonly string[] extensions = { ".prefab", ".xml", ".txt", ".wav", ".ogg", ".mp3" };
+		static readonly string[] extensions = { ".prefab", ".xml", ".wav" };
 		static Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
 		static string Folder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
@@ -35,7 +35,7 @@ namespace UnityEngine
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-		// The first file <path>.prefab/.xml/.txt/.wav/.ogg/.mp3 that gives an object of that type, else null.
+		// The first file <path>.prefab/.xml/.wav that gives an object of that type, else null.
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			foreach (string ext in extensions)
@@ -72,8 +72,7 @@ namespace UnityEngine
 			switch (Path.GetExtension(file).ToLowerInvariant())
 			{
 				case ".prefab": o = Prefab.Asset(XDocument.Load(file).Root); break;
-				case ".xml":
-				case ".txt": o = new TextAsset(File.ReadAllText(file)); break;
+				case ".xml": o = new TextAsset(File.ReadAllText(file)); break;
 				default: o = new AudioClip(); break;
 			}
 			if (!(o is GameObject)) o.name = name;
@@ -116,8 +115,7 @@ namespace UnityEngine
 				{
 					case "name": break;
 					case "layer":
-						int layer;
-						g.layer = int.TryParse(a.Value, out layer) ? layer : LayerMask.NameToLayer(a.Value);
+						g.layer = int.Parse(a.Value);
 						break;
 					case "position": g.tr.localPosition = (Vector3)Convert(a.Value, typeof(Vector3)); break;
 					default: throw new FormatException("Prefab: unknown GameObject attribute '" + a.Name.LocalName + "' on " + g.objName);
@@ -127,7 +125,7 @@ namespace UnityEngine
 			{
 				if (child.Name.LocalName == "GameObject") { Build(child, g.tr, asset); continue; }
 				Type type = ComponentType(child.Name.LocalName);
-				Component c = type == typeof(Transform) ? g.tr : g.AddComponent(type);
+				Component c = g.AddComponent(type);
 				foreach (XAttribute a in child.Attributes()) Set(c, a.Name.LocalName, a.Value);
 			}
 			return g;
@@ -166,13 +164,10 @@ namespace UnityEngine
 		static object Convert(string s, Type type)
 		{
 			CultureInfo inv = CultureInfo.InvariantCulture;
-			if (type == typeof(string)) return s;
 			if (type == typeof(float)) return float.Parse(s, inv);
-			if (type == typeof(int)) return int.Parse(s, inv);
-			if (type == typeof(bool)) return bool.Parse(s);
-			float[] n = s.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, inv)).ToArray();
-			if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0f);
-			if (type == typeof(Color)) return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1f);
+			float[] n = s.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(x => float.Parse(x, inv)).ToArray();
+			if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n[2]);
+			if (type == typeof(Color)) return new Color(n[0], n[1], n[2], n[3]);
 			throw new FormatException("Prefab: cannot set a value of type " + type.Name + " from \"" + s + "\"");
 		}
 	}

@@ -220,6 +220,13 @@ public class RulesTests
 			Frames(30);
 			Assert.Equal("uncover", events[2]);
 			Assert.StartsWith("done null ", events[3]);
+
+			// the level is loaded at the frame's end: the interface made after it survives the load
+			events.Clear();
+			loader.LoadInterfaceInNewLevel("Shop", "RulesLevel", true);
+			Frames(60);
+			Assert.StartsWith("done Shop ", events[2]);
+			Assert.NotNull(GameObject.Find("Shop"));
 		}
 		finally
 		{
@@ -227,7 +234,7 @@ public class RulesTests
 			LoadingEvents.onNegativeLoadingTransitionDone -= uncover;
 			LoadingEvents.onMiddleTransitionReached -= middle;
 			LoadingEvents.onNewInterfaceLoadingDone -= done;
-			foreach (string name in new[] { "Loader", "LoadingScript", "RulesLevelMarker" })
+			foreach (string name in new[] { "Loader", "LoadingScript", "RulesLevelMarker", "Shop" })
 				UnityEngine.Object.DestroyImmediate(GameObject.Find(name));
 		}
 	}
