@@ -1,10 +1,13 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
+using System.Runtime.CompilerServices;
+using Xunit;
 
 /// <summary>
-/// Plays a fresh game: the host in its own process, with its own save folder and a seed, fed the
-/// typed commands; returns what it printed.
+/// Plays a fresh game: the host in its own process, with its own save folder, a seed and the English
+/// language, fed the typed commands; returns what it printed. A script's exception fails the run.
 /// </summary>
 public class GameRun
 {
@@ -15,16 +18,27 @@ public class GameRun
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll") + " " + options);
 		start.RedirectStandardInput = true;
 		start.RedirectStandardOutput = true;
+		start.RedirectStandardError = true;
 		start.Environment["XDG_DATA_HOME"] = DataHome;
+		start.Environment["LC_ALL"] = "en_US.UTF-8";
 		using (Process host = Process.Start(start))
 		{
 			var output = host.StandardOutput.ReadToEndAsync();
+			var errors = host.StandardError.ReadToEndAsync();
 			host.StandardInput.Write(commands.Replace("; ", "\n") + "\nquit\n");
 			host.StandardInput.Close();
 			if (!host.WaitForExit(240000))
 				host.Kill();
+			Assert.DoesNotContain("Exception", errors.Result);
 			return output.Result;
 		}
+	}
+
+	/// <summary>In-process tests format numbers as they expect, whatever the machine's culture.</summary>
+	[ModuleInitializer]
+	internal static void UseEnglishCulture()
+	{
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("en-US");
 	}
 
 	/// <summary>

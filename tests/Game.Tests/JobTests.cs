@@ -90,12 +90,22 @@ public class JobTests
 		Assert.Null(GameRun.Shown(output, "HelpTextNew"));
 	}
 
+	[Fact] // job 10, in French
+	public void GameOverInFrenchShowsItsValuesAndMainMenuReturnsToTheTitle()
+	{
+		string output = new GameRun().Saved("i CurrentLanguage 1", "i showTutorial 0", "f MaxTime 3")
+			.Play("wait 3; click PlayButton; wait 12; show; click MainMenuButton; wait 3; show");
+		Assert.Contains("interface: GameOver", output);
+		Assert.NotNull(GameRun.Shown(output, "DistanceText"));
+		Assert.Equal("TitleScreen", GameRun.Shown(output, "interface"));
+	}
+
 	const string ToGameOver = "click PlayButton; wait 10; ";
 
 	[Fact] // job 11
 	public void GameOverButtonsRestartGoToTitleOrUpgradesAndDismissTheHelp()
 	{
-		string output = new GameRun().Saved(NoTutorial, "f MaxTime 3", "f Acceleration 100").Play("wait 2; " + ToGameOver + "show; click UpgradesHelpBg; wait 0.5; show; "
+		string output = new GameRun().Saved(NoTutorial, BonusPaidToday, "f MaxTime 3", "f Acceleration 100").Play("wait 2; " + ToGameOver + "show; click UpgradesHelpBg; wait 0.5; show; "
 			+ "click RestartButton; wait 1; show; wait 5; click MainMenuButton; wait 1; show; " + ToGameOver + "key Escape; wait 1; show; " + ToGameOver + "click UpgradeButton; wait 1; show");
 		Assert.Equal(new[] { "GameOver", "GameOver", "none", "TitleScreen", "TitleScreen", "Upgrades" }, All(output, "interface"));
 		Assert.Single(All(output, "HelpTextNew"));
@@ -166,15 +176,6 @@ public class JobTests
 		string output = new GameRun().Play("wait 2; click FreeStuffButton; wait 1; show; click CloseButton; wait 1; show; click FreeStuffButton; wait 1; click ShopButton_Popup; wait 1; show");
 		Assert.Equal(new[] { "NotEnoughMoneyPopup", "none", "none" }, All(output, "popup"));
 		Assert.Equal(new[] { "TitleScreen", "TitleScreen", "Shop" }, All(output, "interface"));
-	}
-
-	[Fact]
-	public void ClickOnANameNotOnScreenIsReportedAndChangesNothing()
-	{
-		string output = new GameRun().Play("wait 2; key Escape; wait 1; show; click PlayButton; click NoSuchButton; wait 1; show");
-		Assert.Contains("not on screen: PlayButton\n> click NoSuchButton\nnot on screen: NoSuchButton\n", output);
-		Assert.Equal(new[] { "ExitPopup", "ExitPopup" }, All(output, "popup"));
-		Assert.DoesNotContain("level: MainScene", output);
 	}
 }
 

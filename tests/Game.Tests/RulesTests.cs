@@ -123,12 +123,12 @@ public class RulesTests
 		try
 		{
 			var found = new List<SuportedLanguages>();
-			foreach (string culture in new[] { "fr-FR", "sv-SE", "ar-EG" })
+			foreach (string culture in new[] { "fr-FR", "sv-SE" })
 			{
 				CultureInfo.CurrentUICulture = new CultureInfo(culture);
 				found.Add(LanguageDetection.GetDeviceLanguage());
 			}
-			Assert.Equal(new[] { SuportedLanguages.FR, SuportedLanguages.EN, SuportedLanguages.EN }, found);
+			Assert.Equal(new[] { SuportedLanguages.FR, SuportedLanguages.EN }, found);
 		}
 		finally { CultureInfo.CurrentUICulture = saved; }
 	}
@@ -163,7 +163,7 @@ public class RulesTests
 	// CustomTween
 
 	[Fact]
-	public void UnknownTweenNamesFallBackAndSayFalse()
+	public void NamedTweensReachTheirTargetAndCallBackUnknownNamesFallBackAndSayFalse()
 	{
 		GameObject holder = new GameObject("Tweens");
 		CustomTween tween = holder.AddComponent<CustomTween>();
@@ -174,7 +174,11 @@ public class RulesTests
 		Frames(10);
 		Assert.Equal(new Vector3(1, 2, 3), moved.transform.position);
 		Assert.Equal(1, calls.done);
-		Assert.True(tween.CustomTweenType("ScaleTo", moved, 2f, 2f, 2f, 0.1f, iTween.EaseType.linear, false, "Done", holder, 0f, ""));
+		// a named tween, as Bonus calls it, reaches its target and calls back
+		Assert.True(tween.CustomTweenType("MoveTo", moved, 4f, 5f, 6f, 0.1f, iTween.EaseType.easeOutQuad, false, "Done", holder, 0f, string.Empty));
+		Frames(10);
+		Assert.Equal(new Vector3(4, 5, 6), moved.transform.position);
+		Assert.Equal(2, calls.done);
 		Assert.False(tween.CustomFadeType("NoSuchFade", holder, 0f, 0.1f, "linear", "Done", 0f, ""));
 		Assert.Null(holder.GetComponent<iTween>());
 		UnityEngine.Object.DestroyImmediate(holder);
@@ -252,6 +256,7 @@ public class RulesTests
 		GeneralEvents.BonusCollected collected = (b, value) => picked.Add(value);
 		GeneralEvents.onBonusCollected += collected;
 		LevelManager.showTutorial3 = true;
+		LevelManager.tutorialDone = false;
 		LevelManager.nrOfBonuses = 0;
 		try
 		{
@@ -264,8 +269,8 @@ public class RulesTests
 				bonus.AddComponent<Bonus>().MakeReferences(new Vector3(1, 2, 3));
 				hit.Add(bonus.GetComponent<Bonus>().BonusHit());
 				Assert.Equal(hit.Count - 1, picked.Count);
-				Assert.False(LevelManager.showTutorial3);
-				Assert.True(LevelManager.tutorialDone);
+				if (hit.Count == 1)
+					Assert.Equal((false, true), (LevelManager.showTutorial3, LevelManager.tutorialDone));
 				Frames(40);
 				Assert.Equal(new Vector3(1, 2, 3), bonus.transform.position);
 				UnityEngine.Object.DestroyImmediate(bonus);

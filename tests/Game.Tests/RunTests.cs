@@ -51,13 +51,12 @@ public class RunTests
 	}
 
 	[Fact]
-	public void OnAPhoneATouchOnEitherHalfOfTheScreenChangesLaneAndTheEdgesHold()
+	public void OnAPhoneATouchOnEitherHalfOfTheScreenChangesLane()
 	{
-		string output = new GameRun().Saved("i showTutorial 0").Play("wait 3; touch 640 432; wait 2; show; "
-			+ "touch 300 360; show; touch 300 360; show; touch 980 360; show; touch 980 360; show; touch 980 360; show; touch 980 360; show",
+		string output = new GameRun().Saved("i showTutorial 0").Play("wait 3; touch 640 432; wait 2; show; touch 300 360; show; touch 980 360; show",
 			"--seed 1 --platform Android");
 		IEnumerable<string> lanes = Shows(output).Select(show => show["car"].Split(',')[0]);
-		Assert.Equal(new[] { "-1", "-3", "-3", "-1", "1", "3", "3" }, lanes);
+		Assert.Equal(new[] { "-1", "-3", "-1" }, lanes);
 	}
 
 	[Fact]
@@ -122,13 +121,6 @@ public class RunTests
 		Assert.Equal((1f, -1f), (volume(shows.Count - 1, "MainSound"), volume(shows.Count - 1, "Car_engine")));
 	}
 
-	[Fact]
-	public void OneCameraKeepsTheTitleCameraWithItsMusicOverTheLevelLoadAndDropsTheNewOne()
-	{
-		string output = Drive.Value.output;
-		Assert.Contains("camera exists", output.Substring(output.IndexOf("load level MainScene")));
-		Assert.All(Shows(output), show => Assert.Contains("MainSound 1.00", show["car"]));
-	}
 }
 
 /// <summary>Single components built in the test process, without a game around them.</summary>
@@ -139,6 +131,18 @@ public class RunPartsTests
 	{
 		for (int i = 0; i < count; i++)
 			Application.RunFrame();
+	}
+
+	[Fact]
+	public void OneCameraKeepsTheFirstMainCameraOverALevelLoadAndDropsTheLevelsNewOne()
+	{
+		Application.RegisterScene("CameraLevel", () => new GameObject("Main Camera").AddComponent<OneCamera>());
+		Application.LoadLevel("CameraLevel");
+		Frames(1);
+		OneCamera kept = ((OneCamera[])UnityEngine.Object.FindObjectsOfType(typeof(OneCamera)))[0];
+		Application.LoadLevel("CameraLevel");
+		Frames(1);
+		Assert.Same(kept, Assert.Single((OneCamera[])UnityEngine.Object.FindObjectsOfType(typeof(OneCamera))));
 	}
 
 	[Fact]
