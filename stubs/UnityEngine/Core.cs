@@ -1,8 +1,9 @@
 // A plain stand-in for the Unity engine, so the game's scripts build and run on .NET without
 // Unity (the engine itself is not rebuilt). It implements only what the scripts and the host
 // call: objects, game objects and transforms, the life cycle of components in Unity's order,
-// messages by name, levels (loaded after the frame that asks for them, as in Unity), resources and prefabs (Core*.cs), and the maths, physics, rendering
-// data, input, audio and prefs in the neighbouring files. Nothing is drawn or played.
+// messages by name, levels (loaded after the frame that asks for them, as in Unity), resources
+// and prefabs (Core*.cs), and the maths, physics, rendering data, input, audio and prefs in the
+// neighbouring files. Nothing is drawn or played.
 //
 // Its own members that Unity lacks:
 //   Application.RegisterScene(string name, System.Action build)  scene builder run by LoadLevel(name)

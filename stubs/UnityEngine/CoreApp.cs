@@ -30,7 +30,7 @@ namespace UnityEngine
 
 		public static void Quit() { quitRequested = true; }
 
-		// The host's builder for a level: LoadLevel(name) runs it.
+		// The host's builder for a level: LoadLevel(name) has it run at the end of the frame.
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
 		// As in Unity, the level is not loaded at once: the request is kept and the level is loaded after

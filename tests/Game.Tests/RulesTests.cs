@@ -269,12 +269,11 @@ public class RulesTests
 				bonus.AddComponent<Bonus>().MakeReferences(new Vector3(1, 2, 3));
 				hit.Add(bonus.GetComponent<Bonus>().BonusHit());
 				Assert.Equal(hit.Count - 1, picked.Count);
-				if (hit.Count == 1)
-					Assert.Equal((false, true), (LevelManager.showTutorial3, LevelManager.tutorialDone));
 				Frames(40);
 				Assert.Equal(new Vector3(1, 2, 3), bonus.transform.position);
 				UnityEngine.Object.DestroyImmediate(bonus);
 			}
+			Assert.Equal((false, true), (LevelManager.showTutorial3, LevelManager.tutorialDone));
 			Assert.Equal(new[] { 5f, 20f, 5f }, hit);
 			Assert.Equal(hit, picked);
 

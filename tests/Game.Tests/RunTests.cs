@@ -120,7 +120,6 @@ public class RunTests
 		Assert.Equal("GameOver", shows.Last()["interface"]);
 		Assert.Equal((1f, -1f), (volume(shows.Count - 1, "MainSound"), volume(shows.Count - 1, "Car_engine")));
 	}
-
 }
 
 /// <summary>Single components built in the test process, without a game around them.</summary>
