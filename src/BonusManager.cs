@@ -133,7 +133,7 @@ public class BonusManager : MonoBehaviour {
             if(availablePositions[index].available && !availablePositions[index].alreadyUsedThisFrame) {
                 availablePositions[index].alreadyUsedThisFrame = true;
                 int randNr = 0;
-                for(int i=_bonusNumber; i<availableBonus.Count; i++) {
+                for(int i=_bonusNumber; i<availableBonus.Count && i<_bonusNumber+2; i++) {
                     if(availableBonus[i].activeSelf == false) {
                         if(randNr == 0) {
                             GameObject tempObj = availableBonus[i];

@@ -389,8 +389,8 @@ public class CarController : MonoBehaviour {
 
 	private void ObstacleHitAnimationComplete()
 	{
-		// Both tweens return to the saved pose over another 0.1 s.
-		ProjectReferences.CustomTweenRef.CustomTweenType ("MoveTo", car.gameObject, pozBeforeHit.x, pozBeforeHit.y, pozBeforeHit.z, 0.1f, iTween.EaseType.easeInBounce, false, "OnCompleteTween", null);
+		// Both tweens return to the saved pose, in the car's current lane, over another 0.1 s.
+		ProjectReferences.CustomTweenRef.CustomTweenType ("MoveTo", car.gameObject, allowedPositions [currentLine].position.x, pozBeforeHit.y, pozBeforeHit.z, 0.1f, iTween.EaseType.easeInBounce, false, "OnCompleteTween", null);
 		ProjectReferences.CustomTweenRef.CustomTweenType ("RotateTo", car.gameObject, rotationBeforeHit.x, rotationBeforeHit.y, rotationBeforeHit.z, 0.1f, iTween.EaseType.easeInBounce, false, "OnCompleteTween", null);
 	}
 

@@ -12,7 +12,7 @@ public class ChangeSpriteButtonStates : MonoBehaviour {
 
 	SpriteRenderer BG;
 
-	bool buttonPressed = true;
+	bool buttonPressed = false;
 
 	void OnEnable()
 	{

@@ -137,7 +137,7 @@ public class CustomTween: MonoBehaviour {
 		Hashtable tweenValues = new Hashtable();
 
 		if (customPath.Length == 1) {
-			tweenValues.Add ("position", customPath);
+			tweenValues.Add ("position", customPath[0]);
 		} else {
 			tweenValues.Add ("path", customPath);
 		}

@@ -1,7 +1,8 @@
 /*
  * Recycles a fixed pool of small explosions round-robin. Each call advances the index before use,
  * so a pool of 3 yields 1, 2, 0, 1. It places the effect 0.5 above the point, tweens it to z -60
- * and queues it. Each call's 2.1 s Invoke then deactivates the oldest queued effect.
+ * and queues it. Each call's 2.1 s Invoke then deactivates the oldest queued effect, unless it
+ * was queued again since.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -50,7 +51,10 @@ public class ExplosionManager : MonoBehaviour {
 
 	private void DisableSmallExplosion()
 	{
-		activeExplosions [0].SetActive (false);
+		if (activeExplosions.IndexOf (activeExplosions [0], 1) < 0)
+		{
+			activeExplosions [0].SetActive (false);
+		}
 		activeExplosions.RemoveAt (0);
 
 	}

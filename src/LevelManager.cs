@@ -407,9 +407,8 @@ public class LevelManager : MonoBehaviour
         {
             if (ProjectReferences.distance > ProjectReferences.levelDistance)
             {
-                // Dividing, not subtracting, brings the distance back below one level's length;
-                // for example, 1005 with levelDistance 1000 becomes 1.005.
-                ProjectReferences.distance = ProjectReferences.distance / ProjectReferences.levelDistance;
+                // The overshoot carries into the next level: 1005 with levelDistance 1000 becomes 5.
+                ProjectReferences.distance = ProjectReferences.distance - ProjectReferences.levelDistance;
                 ProjectReferences.currentLevel++;
 
                 // Each level adds 2 to top speed and bot spacing, takes 2 from obstacle spacing,

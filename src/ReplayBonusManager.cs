@@ -74,7 +74,7 @@ public class ReplayBonusManager {
 			return true;
 		}
 
-		difference = newDate.Subtract(oldDate);
+		difference = newDate.AddHours (hours).Subtract(oldDate);
 		
 		timeToWait = string.Format("{0:D2}:{1:D2}:{2:D2}", difference.Hours, difference.Minutes, difference.Seconds);
 		

@@ -164,8 +164,8 @@ public class SaveManager : MonoBehaviour
         {
             Debug.Log("Error: " + itemToLoad.ToString() + " does not exist-> set default value");
             float[] defaultValue = new float[length];
-            PlayerPrefs.Save();
             PlayerPrefsX.SetFloatArray(itemToLoad.ToString(), defaultValue);
+            PlayerPrefs.Save();
         }
         returnValue = PlayerPrefsX.GetFloatArray(itemToLoad.ToString());
     }

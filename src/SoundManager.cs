@@ -131,6 +131,7 @@ public class SoundManager : MonoBehaviour
 	
 	private bool fadeOutComplete;
 	private bool startNewLoop;
+	private bool newLoop;
 	private bool stopAllSounds;
 	private bool fadeOutFx;
 	private bool canStartSound;
@@ -166,7 +167,7 @@ public class SoundManager : MonoBehaviour
 			
 			fadeIn = true;
 			
-			StartLoopSound(true);
+			StartLoopSound(newLoop);
 		}
 		
 		if (!fadeIn && !fadeOutLoop  && !stopAllSounds && !fadeOutFx && !fadeOutEngine)
@@ -250,8 +251,9 @@ public class SoundManager : MonoBehaviour
 				StartLoopSound(loop);
 			}
 
-			if (loopAudioSource.isPlaying)
+			else if (loopAudioSource.isPlaying)
 			{
+				newLoop = loop;
 				fadeOutLoop = true;
 				fadeOutComplete = false;
 				startNewLoop = true;
@@ -465,12 +467,15 @@ public class SoundManager : MonoBehaviour
 		
 		try
 		{
-			loopAudioSource.volume = 0;
-			
-			if (loopAudioSource.isPlaying)
+			if (loopAudioSource)
 			{
-				loopAudioSource.Stop();
-				loopAudioSource.clip = null;
+				loopAudioSource.volume = 0;
+				
+				if (loopAudioSource.isPlaying)
+				{
+					loopAudioSource.Stop();
+					loopAudioSource.clip = null;
+				}
 			}
 		
 			fxAudioSource.volume = 0;

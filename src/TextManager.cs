@@ -183,7 +183,7 @@ public class TextManager{
         string[] words = translation.Split(' ');
         for (int counter = 0; counter < words.Length; counter++)
         {
-            temporaryWord += words[counter];
+            temporaryWord += words[counter] + " ";
             mesh.text = temporaryWord;
             Vector3 tempRotation = mesh.transform.eulerAngles;
             mesh.transform.eulerAngles = new Vector3(0, 0, 0);
@@ -211,7 +211,7 @@ public class TextManager{
         string[] words = translation.Split(' ');
         for (int counter = 0; counter < words.Length; counter++)
         {
-            temporaryWord += words[counter];
+            temporaryWord += words[counter] + " ";
             mesh.RecreateText(temporaryWord, "Default");
             float tempWidth = mesh.GetTextBounds().x;
             if (tempWidth > width)
@@ -272,7 +272,7 @@ public class TextManager{
                 for (int counter = 0; counter < words.Length; counter++)
                 {
 
-                    temporaryWord += words[counter];
+                    temporaryWord += words[counter] + " ";
                     mesh.text = temporaryWord;
                     Vector3 tempRotation = mesh.transform.eulerAngles;
                     mesh.transform.eulerAngles = new Vector3(0, 0, 0);
@@ -342,7 +342,7 @@ public class TextManager{
                 for (int counter = 0; counter < words.Length; counter++)
                 {
 
-                    temporaryWord += words[counter];
+                    temporaryWord += words[counter] + " ";
                     mesh.text = temporaryWord;
                     Vector3 tempRotation = mesh.transform.eulerAngles;
                     mesh.transform.eulerAngles = new Vector3(0, 0, 0);
@@ -423,7 +423,7 @@ public class TextManager{
                 for (int counter = 0; counter < words.Length; counter++)
                 {
 
-                    temporaryWord += words[counter];
+                    temporaryWord += words[counter] + " ";
                     mesh.RecreateText(temporaryWord, "Default");
                     float tempWidth = mesh.GetTextBounds().x;
                     if (tempWidth > mesh.gameObject.GetComponent<Collider>().bounds.size.x)
@@ -501,7 +501,7 @@ public class TextManager{
                 for (int counter = 0; counter < words.Length; counter++)
                 {
 
-                    temporaryWord += words[counter];
+                    temporaryWord += words[counter] + " ";
                     mesh.RecreateText(temporaryWord, "Default");
                     float tempWidth = mesh.GetTextBounds().x;
                     if (tempWidth > mesh.gameObject.GetComponent<Collider>().bounds.size.x)
@@ -632,7 +632,7 @@ public class TextManager{
                 for (int counter = 0; counter < words.Length; counter++)
                 {
 
-                    temporaryWord += words[counter];
+                    temporaryWord += words[counter] + " ";
                     mesh.text = temporaryWord;
                     Vector3 tempRotation = mesh.transform.eulerAngles;
                     mesh.transform.eulerAngles = new Vector3(0, 0, 0);
@@ -657,7 +657,7 @@ public class TextManager{
        }
        if (mesh.gameObject.GetComponent<Collider>())
        {
-           while (mesh.GetComponent<Renderer>().bounds.size.x > mesh.gameObject.GetComponent<Collider>().bounds.size.x)
+           while (mesh.characterSize > 0.001F && mesh.GetComponent<Renderer>().bounds.size.x > mesh.gameObject.GetComponent<Collider>().bounds.size.x)
            {
                mesh.characterSize -= 0.001F;
            }
@@ -761,7 +761,7 @@ public class TextManager{
                 for (int counter = 0; counter < words.Length; counter++)
                 {
 
-                    temporaryWord += words[counter];
+                    temporaryWord += words[counter] + " ";
                     mesh.text = temporaryWord;
                     Vector3 tempRotation = mesh.transform.eulerAngles;
                     mesh.transform.eulerAngles = new Vector3(0, 0, 0);
@@ -786,7 +786,7 @@ public class TextManager{
        }
        if (mesh.gameObject.GetComponent<Collider>())
        {
-           while (mesh.GetComponent<Renderer>().bounds.size.x > mesh.gameObject.GetComponent<Collider>().bounds.size.x)
+           while (mesh.characterSize > 0.001F && mesh.GetComponent<Renderer>().bounds.size.x > mesh.gameObject.GetComponent<Collider>().bounds.size.x)
            {
                mesh.characterSize -= 0.001F;
            }

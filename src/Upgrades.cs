@@ -251,7 +251,7 @@ public class Upgrades : MonoBehaviour
 		}
 		else
 		{
-			if(ProjectReferences.maxTime > 0)
+			if(currentTimeUpgrade > 0)
 			{
 				ProjectReferences.maxTime -= timeBonusValue;
 				ProjectReferences.coins += realTimePrice/2;
@@ -287,7 +287,7 @@ public class Upgrades : MonoBehaviour
 		}
 		else
 		{
-			if(ProjectReferences.maxLife > 0)
+			if(currentLifeUpgrade > 0)
 			{
 				ProjectReferences.coins += realLifePrice/2;
 
@@ -325,7 +325,7 @@ public class Upgrades : MonoBehaviour
 		}
 		else
 		{
-			if(ProjectReferences.acceleration > 0)
+			if(currentAccelerationUpgrade > 0)
 			{
 				ProjectReferences.coins += realAccPrice/2;
 

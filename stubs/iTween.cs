@@ -75,8 +75,8 @@ public class iTween : MonoBehaviour
 		begun = true;
 		if (kind == Kind.Color) { cStart = ReadColor(); cEnd = TargetColor(cStart); return; }
 		vStart = ReadVector();
-		// CustomMoveTo puts one point under "position", more under "path": both are followed as a path.
-		Vector3[] path = (args["path"] ?? args["position"]) as Vector3[];
+		// "path" is followed point by point; "position" is one end point.
+		Vector3[] path = args["path"] as Vector3[];
 		if (kind == Kind.Move && path != null && path.Length > 0)
 		{
 			points = new Vector3[path.Length + 1];
@@ -84,6 +84,7 @@ public class iTween : MonoBehaviour
 			Array.Copy(path, 0, points, 1, path.Length);
 			vEnd = path[path.Length - 1];
 		}
+		else if (kind == Kind.Move && args.Contains("position")) vEnd = (Vector3)args["position"];
 		else vEnd = TargetVector(vStart);
 		SetDelta();
 	}

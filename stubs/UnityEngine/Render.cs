@@ -61,7 +61,7 @@ namespace UnityEngine
 		}
 
 		// With a TextMesh: longest line (characters) x characterSize x scale wide, lines x 2 x
-		// characterSize x scale high. Otherwise the object's scale. Centred on the object.
+		// characterSize x scale high, never negative. Otherwise the object's scale. Centred on the object.
 		public Bounds bounds
 		{
 			get
@@ -78,7 +78,7 @@ namespace UnityEngine
 					foreach (string line in parts)
 						if (line.Length > longest) longest = line.Length;
 				}
-				return new Bounds(t.position, new Vector3(longest * text.characterSize * s.x, lines * 2f * text.characterSize * s.y, 0f));
+				return new Bounds(t.position, new Vector3(Math.Abs(longest * text.characterSize * s.x), Math.Abs(lines * 2f * text.characterSize * s.y), 0f));
 			}
 		}
 	}

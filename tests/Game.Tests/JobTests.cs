@@ -133,7 +133,7 @@ public class JobTests
 	{
 		const string ToUpgrades = "click PlayButton; wait 1; click MenuButton; wait 1; click UpgradeButton; wait 1; ";
 		GameRun run = new GameRun().Saved(NoTutorial, BonusPaidToday, "i Coins 50");
-		string output = run.Play("wait 2; " + ToUpgrades + "click AddAcc; click AddTime; click AddTime; click AddLife; show; click AddAcc; wait 1; show; "
+		string output = run.Play("wait 2; " + ToUpgrades + "click RemoveTime; click RemoveLife; click RemoveAcc; click AddAcc; click AddTime; click AddTime; click AddLife; show; click AddAcc; wait 1; show; "
 			+ "click CloseButton; wait 1; click RemoveAcc; click RemoveTime; show; key Escape; wait 1; show; "
 			+ ToUpgrades + "click CloseButtonUpgrades; wait 1; show; " + ToUpgrades + "click PlayGameButton; wait 1; show");
 		Assert.Equal(new[] { "4", "4", "25" }, All(output, "CoinValueTextUpgrades").Take(3));

@@ -73,6 +73,25 @@ public class RulesTests
 		finally { TextManager.currentLanguage = SuportedLanguages.EN; }
 	}
 
+	[Fact]
+	public void FittingATextToAZeroWidthColliderStopsAtTheSmallestSize()
+	{
+		TextManager.ReadXML("GameTextXML");
+		GameObject holder = new GameObject("Fit");
+		TextMesh mesh = holder.AddComponent<TextMesh>();
+		holder.AddComponent<BoxCollider>().size = Vector3.zero;
+		Font font = new Font { material = new Material() };
+		var fits = new Action[] {
+			() => TextManager.GetTextWithFormatedMesh(TextIds.play_id, mesh, new[] { font, font }, 0.1f),
+			() => TextManager.GetTextWithFormatedMeshLanguageChecker(TextIds.play_id, mesh, font, 0.1f) };
+		foreach (Action fit in fits)
+		{
+			Assert.True(System.Threading.Tasks.Task.Run(fit).Wait(5000));
+			Assert.InRange(mesh.characterSize, float.Epsilon, 0.001f);
+		}
+		UnityEngine.Object.DestroyImmediate(holder);
+	}
+
 	// TimeManager
 
 	[Fact]
@@ -160,6 +179,20 @@ public class RulesTests
 		UnityEngine.Object.DestroyImmediate(holder);
 	}
 
+	[Fact]
+	public void ALoopSoundWithoutFadeInPlaysAtOnceAtItsVolume()
+	{
+		GameObject holder = new GameObject("Sound");
+		SoundManager sound = holder.AddComponent<SoundManager>();
+		sound.SetCamera(holder);
+		SoundManager.SetMusicVolume(5);
+		Frames(1);
+		sound.AddLoopSound("MainSound", false, 1f, true);
+		Frames(10);
+		Assert.Equal(("MainSound", true, 1f), (sound.loopAudioSource.clip.name, sound.loopAudioSource.isPlaying, sound.loopAudioSource.volume));
+		UnityEngine.Object.DestroyImmediate(holder);
+	}
+
 	// CustomTween
 
 	[Fact]
@@ -179,6 +212,10 @@ public class RulesTests
 		Frames(10);
 		Assert.Equal(new Vector3(4, 5, 6), moved.transform.position);
 		Assert.Equal(2, calls.done);
+		// a path of one point is a move to that point
+		tween.CustomMoveTo(new[] { new Vector3(7, 8, 9) }, moved, 0.1f, "linear", "Done");
+		Frames(10);
+		Assert.Equal((new Vector3(7, 8, 9), 3), (moved.transform.position, calls.done));
 		Assert.False(tween.CustomFadeType("NoSuchFade", holder, 0f, 0.1f, "linear", "Done", 0f, ""));
 		Assert.Null(holder.GetComponent<iTween>());
 		UnityEngine.Object.DestroyImmediate(holder);
