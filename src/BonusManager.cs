@@ -54,7 +54,7 @@ public class BonusManager : MonoBehaviour {
     /// <param name="newTimeBonus">New time bonus.</param>
     /// <param name="newLifeBonus">New life bonus.</param>
     /// <param name="newCoinBonus">New coin bonus.</param>
-    public void UpdateTimeToNextObstacle(float newTimeBonus, float newLifeBonus, float newCoinBonus) {
+    public void UpdateDistanceToNextBonus(float newTimeBonus, float newLifeBonus, float newCoinBonus) {
         distanceToNextTimeBonus = newTimeBonus;
         distanceToNextCoinBonus = newCoinBonus;
         distanceToNextLifeBonus = newLifeBonus;
@@ -83,7 +83,7 @@ public class BonusManager : MonoBehaviour {
         bonus.SetActive(false);
         bonus.transform.eulerAngles = Vector3.zero;
         bonus.transform.position = Vector3.zero;
-        bonus.transform.localScale = new Vector3(1, 1, 1);
+        bonus.transform.localScale = Vector3.one;
     }
     
     /// <summary>
@@ -95,7 +95,7 @@ public class BonusManager : MonoBehaviour {
         bonus.SetActive(false);
         bonus.transform.eulerAngles = Vector3.zero;
         bonus.transform.position = Vector3.zero;
-        bonus.transform.localScale = new Vector3(1, 1, 1);
+        bonus.transform.localScale = Vector3.one;
     }
 
     /// <summary>
@@ -127,30 +127,30 @@ public class BonusManager : MonoBehaviour {
         }
     }
     
-    void GenerateBonus(int _bonusNumber) {
+    void GenerateBonus(int firstBonusIndex) {
         if(nrOfIdleBonuses > 0) {
             int index = Random.Range(0, spawnPosition.Length);
             if(availablePositions[index].available && !availablePositions[index].alreadyUsedThisFrame) {
                 availablePositions[index].alreadyUsedThisFrame = true;
                 int randNr = 0;
-                for(int i=_bonusNumber; i<availableBonus.Count && i<_bonusNumber+2; i++) {
+                for(int i=firstBonusIndex; i<availableBonus.Count && i<firstBonusIndex+2; i++) {
                     if(availableBonus[i].activeSelf == false) {
                         if(randNr == 0) {
-                            GameObject tempObj = availableBonus[i];
-                            tempObj.SetActive(true);
+                            GameObject newBonus = availableBonus[i];
+                            newBonus.SetActive(true);
                             if(availableBonus[i].name.Contains("Coin")) {
-                                activeComponents[i] = tempObj.AddComponent<Bonus>();
+                                activeComponents[i] = newBonus.AddComponent<Bonus>();
                                 activeComponents[i].MakeReferences(cashPosition.position);
                             }
                             else if(availableBonus[i].name.Contains("Health")) {
-                                activeComponents[i] = tempObj.AddComponent<Bonus>();
+                                activeComponents[i] = newBonus.AddComponent<Bonus>();
                                 activeComponents[i].MakeReferences(healthPosition.position);
                             }
                             else {
-                                activeComponents[i] = tempObj.AddComponent<Bonus>();
+                                activeComponents[i] = newBonus.AddComponent<Bonus>();
                                 activeComponents[i].MakeReferences(timePosition.position);
                             }
-                            tempObj.transform.position = spawnPosition[index].position;
+                            newBonus.transform.position = spawnPosition[index].position;
                             nrOfIdleBonuses--;
                             break;
                         }

@@ -84,10 +84,10 @@ public class Bot : MonoBehaviour {
             }
         }
         wasHit = true;
-        float _rand = Random.Range(-5, 5);
+        float randomDirection = Random.Range(-5, 5);
         ProjectReferences.ExplosionManagerRef.AddSmallExplosion(currentBot.transform.position);
-        ProjectReferences.CustomTweenRef.CustomTweenType("RotateBy", gameObject, 0, -relativeSpeed, _rand/2*relativeSpeed, 1.0f, iTween.EaseType.easeOutQuad, false, "OnCompleteTween", null, 0, "");
-        ProjectReferences.CustomTweenRef.CustomTweenType("MoveTo", gameObject, _rand, 30, -55, 2.0f, iTween.EaseType.easeOutExpo, false, "OnCompleteTween", null, 0, "");
+        ProjectReferences.CustomTweenRef.CustomTweenType("RotateBy", gameObject, 0, -relativeSpeed, randomDirection/2*relativeSpeed, 1.0f, iTween.EaseType.easeOutQuad, false, "OnCompleteTween", null, 0, "");
+        ProjectReferences.CustomTweenRef.CustomTweenType("MoveTo", gameObject, randomDirection, 30, -55, 2.0f, iTween.EaseType.easeOutExpo, false, "OnCompleteTween", null, 0, "");
         return damage;
     }
 }

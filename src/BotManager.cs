@@ -39,11 +39,11 @@ public class BotManager : MonoBehaviour {
     }
     
     /// <summary>
-    /// Overrides current obstacle spawn rate
+    /// Overrides the distance between bots
     /// </summary>
-    /// <param name="newTime">New time.</param>
-    public void UpdateTimeToNextBot(float newTime) {
-        distanceToNextBot = newTime;
+    /// <param name="newDistance">New distance.</param>
+    public void UpdateDistanceToNextBot(float newDistance) {
+        distanceToNextBot = newDistance;
     }
 
     void BotIsDead(GameObject bot) {
@@ -83,24 +83,24 @@ public class BotManager : MonoBehaviour {
     /// </summary>
     void GenerateBot() {
         if(nrOfIdleBots > 0) {
-            int _rand = Random.Range(0, nrOfIdleBots);
+            int randomBotNumber = Random.Range(0, nrOfIdleBots);
             int index = Random.Range(0, spawnPosition.Length);
             if(availablePositions[index].available && !availablePositions[index].alreadyUsedThisFrame) {
                 availablePositions[index].alreadyUsedThisFrame = true;
                 for(int i = 0; i<availableBots.Count; i++) {
                     if(availableBots[i].activeSelf == false) {
-                        if(_rand == 0) {
-                            GameObject tempObj = availableBots[i];
-                            tempObj.SetActive(true);
-                            activeComponents[i] = tempObj.AddComponent<Bot>();
+                        if(randomBotNumber == 0) {
+                            GameObject newBot = availableBots[i];
+                            newBot.SetActive(true);
+                            activeComponents[i] = newBot.AddComponent<Bot>();
                             activeComponents[i].MakeReferences(index, spawnPosition[0].position.x, spawnPosition[1].position.x, spawnPosition[2].position.x, spawnPosition[3].position.x);
-                            tempObj.transform.position = spawnPosition[index].position;
+                            newBot.transform.position = spawnPosition[index].position;
                             nrOfIdleBots--;
                             currentDistance = 0;
-                            lastBot = tempObj.transform;
+                            lastBot = newBot.transform;
                             break;
                         }else {
-                            _rand--;
+                            randomBotNumber--;
                         }
                     }
                 }

@@ -342,9 +342,9 @@ public class LevelManager : MonoBehaviour
                 ProjectReferences.distanceToNextLifeBonus = 9999512f;
                 ProjectReferences.levelDistance = 1000;
                 setMaxLevelSpeed(ProjectReferences.maxLevelSpeed);
-                ProjectReferences.BotManagerRef.UpdateTimeToNextBot(ProjectReferences.distanceToNextBot);
-                ProjectReferences.ObstacleManagerRef.UpdateTimeToNextObstacle(ProjectReferences.distanceToNextObstacle);
-                ProjectReferences.BonusManagerRef.UpdateTimeToNextObstacle(ProjectReferences.distanceToNextTimeBonus, ProjectReferences.distanceToNextLifeBonus, ProjectReferences.distanceToNextCoinBonus);
+                ProjectReferences.BotManagerRef.UpdateDistanceToNextBot(ProjectReferences.distanceToNextBot);
+                ProjectReferences.ObstacleManagerRef.UpdateDistanceToNextObstacle(ProjectReferences.distanceToNextObstacle);
+                ProjectReferences.BonusManagerRef.UpdateDistanceToNextBonus(ProjectReferences.distanceToNextTimeBonus, ProjectReferences.distanceToNextLifeBonus, ProjectReferences.distanceToNextCoinBonus);
             }
             if (showTutorial2)
             {
@@ -362,9 +362,9 @@ public class LevelManager : MonoBehaviour
                 ProjectReferences.distanceToNextLifeBonus = 9999512f;
                 ProjectReferences.levelDistance = 1000;
                 setMaxLevelSpeed(ProjectReferences.maxLevelSpeed);
-                ProjectReferences.BotManagerRef.UpdateTimeToNextBot(ProjectReferences.distanceToNextBot);
-                ProjectReferences.ObstacleManagerRef.UpdateTimeToNextObstacle(ProjectReferences.distanceToNextObstacle);
-                ProjectReferences.BonusManagerRef.UpdateTimeToNextObstacle(ProjectReferences.distanceToNextTimeBonus, ProjectReferences.distanceToNextLifeBonus, ProjectReferences.distanceToNextCoinBonus);
+                ProjectReferences.BotManagerRef.UpdateDistanceToNextBot(ProjectReferences.distanceToNextBot);
+                ProjectReferences.ObstacleManagerRef.UpdateDistanceToNextObstacle(ProjectReferences.distanceToNextObstacle);
+                ProjectReferences.BonusManagerRef.UpdateDistanceToNextBonus(ProjectReferences.distanceToNextTimeBonus, ProjectReferences.distanceToNextLifeBonus, ProjectReferences.distanceToNextCoinBonus);
 
             }
 
@@ -384,9 +384,9 @@ public class LevelManager : MonoBehaviour
                 ProjectReferences.distanceToNextLifeBonus = 70f;
                 ProjectReferences.levelDistance = 1000;
                 setMaxLevelSpeed(ProjectReferences.maxLevelSpeed);
-                ProjectReferences.BotManagerRef.UpdateTimeToNextBot(ProjectReferences.distanceToNextBot);
-                ProjectReferences.ObstacleManagerRef.UpdateTimeToNextObstacle(ProjectReferences.distanceToNextObstacle);
-                ProjectReferences.BonusManagerRef.UpdateTimeToNextObstacle(ProjectReferences.distanceToNextTimeBonus, ProjectReferences.distanceToNextLifeBonus, ProjectReferences.distanceToNextCoinBonus);
+                ProjectReferences.BotManagerRef.UpdateDistanceToNextBot(ProjectReferences.distanceToNextBot);
+                ProjectReferences.ObstacleManagerRef.UpdateDistanceToNextObstacle(ProjectReferences.distanceToNextObstacle);
+                ProjectReferences.BonusManagerRef.UpdateDistanceToNextBonus(ProjectReferences.distanceToNextTimeBonus, ProjectReferences.distanceToNextLifeBonus, ProjectReferences.distanceToNextCoinBonus);
             }
             // tutorialDone is cleared at once, so the reload from the local save runs on one frame
             // only; showTutorial stays true until EndOfTutorial runs 3 seconds later.
@@ -397,9 +397,9 @@ public class LevelManager : MonoBehaviour
                 ProjectReferences.Reset();
                 ProjectReferences.LoadLocalSave();
                 setMaxLevelSpeed(ProjectReferences.maxLevelSpeed);
-                ProjectReferences.BotManagerRef.UpdateTimeToNextBot(ProjectReferences.distanceToNextBot);
-                ProjectReferences.ObstacleManagerRef.UpdateTimeToNextObstacle(ProjectReferences.distanceToNextObstacle);
-                ProjectReferences.BonusManagerRef.UpdateTimeToNextObstacle(ProjectReferences.distanceToNextTimeBonus, ProjectReferences.distanceToNextLifeBonus, ProjectReferences.distanceToNextCoinBonus);
+                ProjectReferences.BotManagerRef.UpdateDistanceToNextBot(ProjectReferences.distanceToNextBot);
+                ProjectReferences.ObstacleManagerRef.UpdateDistanceToNextObstacle(ProjectReferences.distanceToNextObstacle);
+                ProjectReferences.BonusManagerRef.UpdateDistanceToNextBonus(ProjectReferences.distanceToNextTimeBonus, ProjectReferences.distanceToNextLifeBonus, ProjectReferences.distanceToNextCoinBonus);
                 Invoke("EndOfTutorial", 3.0f);
             }
         }
@@ -426,9 +426,9 @@ public class LevelManager : MonoBehaviour
                 ProjectReferences.SoundManagerRef.AddFxSound("New_Level", 1, false);
 
                 setMaxLevelSpeed(ProjectReferences.maxLevelSpeed);
-                ProjectReferences.BotManagerRef.UpdateTimeToNextBot(ProjectReferences.distanceToNextBot);
-                ProjectReferences.ObstacleManagerRef.UpdateTimeToNextObstacle(ProjectReferences.distanceToNextObstacle);
-                ProjectReferences.BonusManagerRef.UpdateTimeToNextObstacle(ProjectReferences.distanceToNextTimeBonus, ProjectReferences.distanceToNextLifeBonus, ProjectReferences.distanceToNextCoinBonus);
+                ProjectReferences.BotManagerRef.UpdateDistanceToNextBot(ProjectReferences.distanceToNextBot);
+                ProjectReferences.ObstacleManagerRef.UpdateDistanceToNextObstacle(ProjectReferences.distanceToNextObstacle);
+                ProjectReferences.BonusManagerRef.UpdateDistanceToNextBonus(ProjectReferences.distanceToNextTimeBonus, ProjectReferences.distanceToNextLifeBonus, ProjectReferences.distanceToNextCoinBonus);
             }
         }
     }

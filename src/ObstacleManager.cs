@@ -36,7 +36,7 @@ public class ObstacleManager : MonoBehaviour
         }
 	}
 
-   public void UpdateTimeToNextObstacle(float newDistance)
+   public void UpdateDistanceToNextObstacle(float newDistance)
     {
         distanceToNextObstacle = newDistance;
     }
