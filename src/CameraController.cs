@@ -3,15 +3,15 @@ using UnityEngine;
 public class CameraController : MonoBehaviour {
     public Transform car;
     GameObject cameraGo;
-    Vector3 initialCameraPoz;
-    bool cam1, cam2, cam3;
+    Vector3 cameraPoz;
+    bool followCar, moveByTween, cam3;
     float min, max;
 
 // Use this for initialization
     void Start () {
-        cam1 = true;
+        followCar = true;
         cameraGo = gameObject;
-        initialCameraPoz = cameraGo.transform.position;
+        cameraPoz = cameraGo.transform.position;
         max = 3;
         min = -3;
     }
@@ -20,13 +20,13 @@ public class CameraController : MonoBehaviour {
     /// Updates camera position every frame horizontally
     /// </summary>
     void Update () {
-        if(cam1) {
-            initialCameraPoz.x = Mathf.Lerp(initialCameraPoz.x, car.position.x, 5*Time.deltaTime);
-            if(initialCameraPoz.x < min)
-                initialCameraPoz.x = min;
-            if(initialCameraPoz.x > max)
-                initialCameraPoz.x = max;
-            cameraGo.transform.position = initialCameraPoz;
+        if(followCar) {
+            cameraPoz.x = Mathf.Lerp(cameraPoz.x, car.position.x, 5*Time.deltaTime);
+            if(cameraPoz.x < min)
+                cameraPoz.x = min;
+            if(cameraPoz.x > max)
+                cameraPoz.x = max;
+            cameraGo.transform.position = cameraPoz;
         }
     }
     
@@ -35,14 +35,14 @@ public class CameraController : MonoBehaviour {
     /// </summary>
     /// <param name="destination">Destination.</param>
     public void UpdateCamera(float destination) {
-        if(cam2) {
+        if(moveByTween) {
             if(destination > max)
                 destination = max;
             else if(destination < min)
                 destination = min;
             else
                 destination = 0;
-            ProjectReferences.CustomTweenRef.CustomTweenType("MoveTo", cameraGo, destination, initialCameraPoz.y, initialCameraPoz.z, 0.6f, iTween.EaseType.easeOutQuint, false, "OnCompleteTween", null, 0, "");
+            ProjectReferences.CustomTweenRef.CustomTweenType("MoveTo", cameraGo, destination, cameraPoz.y, cameraPoz.z, 0.6f, iTween.EaseType.easeOutQuint, false, "OnCompleteTween", null, 0, "");
         }
     }
 }

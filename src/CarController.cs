@@ -31,7 +31,7 @@ public class CarController : MonoBehaviour {
 	private float life;
 	private float maxLife;
 
-	private int totalLines;
+	private int lastLine;
 	private int currentLine;
 
 	private Vector3 pozBeforeHit;
@@ -42,7 +42,7 @@ public class CarController : MonoBehaviour {
 	void Start () {
 	
 		// Highest valid lane index; for example, 3 anchors give 2, so lanes run 0 to 2.
-		totalLines = (allowedPositions.Length - 1);
+		lastLine = (allowedPositions.Length - 1);
 
 	}
 
@@ -303,7 +303,7 @@ public class CarController : MonoBehaviour {
 
 	private void TurnRight()
 	{
-		if (currentLine < totalLines) {
+		if (currentLine < lastLine) {
 			
 			currentLine++;
 		}

@@ -67,7 +67,7 @@ public class RoadManager : MonoBehaviour {
 		roadLength--;
 		
 		if(roadLength > 0){
-			GameObject temp = activeTiles[0];
+			GameObject passedTile = activeTiles[0];
 			activeTiles[0].transform.position = new Vector3(0, 0, 100f);
 			activeTiles[0] = activeTiles[1];
 			activeTilesComponents[0] = activeTilesComponents[1];
@@ -75,12 +75,12 @@ public class RoadManager : MonoBehaviour {
 			if(changeTile){
 				activeTiles[1] = availableTiles[currentTile + availableTiles.Count/2];
 				activeTiles[1].SetActive(true);
-				temp.SetActive(false);
+				passedTile.SetActive(false);
 				
-				temp.transform.position = new Vector3(0, 0, 100f);
+				passedTile.transform.position = new Vector3(0, 0, 100f);
 				changeTile = false;
 			}else{
-				activeTiles[1] = temp;
+				activeTiles[1] = passedTile;
 			}
 			
 			activeTilesComponents[1] = activeTiles[1].AddComponent<RoadTile>();
@@ -93,9 +93,9 @@ public class RoadManager : MonoBehaviour {
 			activeTiles[0] = activeTiles[1];
 			activeTilesComponents[0] = activeTilesComponents[1];
 			
-			int temp = currentTile;
+			int previousTile = currentTile;
 			currentTile = Random.Range(0, availableTiles.Count/2);
-			while(currentTile == temp){
+			while(currentTile == previousTile){
 				currentTile = Random.Range(0, availableTiles.Count/2);
 			}
 			

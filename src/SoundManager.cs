@@ -126,13 +126,13 @@ public class SoundManager : MonoBehaviour
 	private bool fadeOutLoop;
 	private bool fadeIn;
 	
-	private Object soundName;
+	private Object loadedSound;
 	private float maxVolume;
 	
 	private bool fadeOutComplete;
 	private bool startNewLoop;
 	private bool newLoop;
-	private bool stopAllSounds;
+	private bool allSoundsMuted;
 	private bool fadeOutFx;
 	private bool canStartSound;
 	private bool fadeOutEngine;
@@ -170,7 +170,7 @@ public class SoundManager : MonoBehaviour
 			StartLoopSound(newLoop);
 		}
 		
-		if (!fadeIn && !fadeOutLoop  && !stopAllSounds && !fadeOutFx && !fadeOutEngine)
+		if (!fadeIn && !fadeOutLoop  && !allSoundsMuted && !fadeOutFx && !fadeOutEngine)
 		{
 			if (fxAudioSource)
 			{
@@ -230,7 +230,7 @@ public class SoundManager : MonoBehaviour
 		
 		try
 		{
-			soundName = LoadSoundByName(sound , "Sounds");
+			loadedSound = LoadSoundByName(sound , "Sounds");
 			
 			maxVolume = _maxVolume;
 			
@@ -241,7 +241,7 @@ public class SoundManager : MonoBehaviour
 			
 			//if we need to mute everything, we're fade in to turn everything on again, so no change needed here
 			
-			if (!stopAllSounds)
+			if (!allSoundsMuted)
 			{
 				loopAudioSource.volume = _maxVolume * musicVolume;
 			}
@@ -270,7 +270,7 @@ public class SoundManager : MonoBehaviour
 		
 		catch
 		{
-			Debug.Log("something is wrong with " + soundName.name);
+			Debug.Log("something is wrong with " + loadedSound.name);
 		}
 	}
 
@@ -278,21 +278,21 @@ public class SoundManager : MonoBehaviour
 	{
 		try
 		{
-			soundName = LoadSoundByName(sound , "Sounds");
+			loadedSound = LoadSoundByName(sound , "Sounds");
 			
 			if (engineAudioSource == null)
 			{
 				engineAudioSource = cameraRef.AddComponent<AudioSource>();
 			}
 			
-			engineAudioSource.clip = (AudioClip)soundName;
+			engineAudioSource.clip = (AudioClip)loadedSound;
 			engineAudioSource.loop = loop;
 			engineAudioSource.playOnAwake = true;
 			engineAudioSource.Play();
 		}
 		catch
 		{
-			Debug.Log("something is wrong with " + soundName.name);
+			Debug.Log("something is wrong with " + loadedSound.name);
 		}
 		
 		Debug.Log ("Added engine sound");
@@ -312,20 +312,20 @@ public class SoundManager : MonoBehaviour
 	{
 		try
 		{
-			soundName = LoadSoundByName(sound , "Sounds");
+			loadedSound = LoadSoundByName(sound , "Sounds");
 			
 			if (minigunAudioSource == null)
 			{
 				minigunAudioSource = cameraRef.AddComponent<AudioSource>();
 			}
 			
-			minigunAudioSource.clip = (AudioClip)soundName;
+			minigunAudioSource.clip = (AudioClip)loadedSound;
 			minigunAudioSource.loop = loop;
 			minigunAudioSource.playOnAwake = false;
 		}
 		catch
 		{
-			Debug.Log("something is wrong with " + soundName.name);
+			Debug.Log("something is wrong with " + loadedSound.name);
 		}
 	}
 
@@ -344,7 +344,7 @@ public class SoundManager : MonoBehaviour
 					fxAudioSource = cameraRef.AddComponent<AudioSource>();
 				}
 				
-				if(!stopAllSounds)
+				if(!allSoundsMuted)
 				{
 					fxAudioSource.volume = maxVolume * fxVolume;				
 				}
@@ -382,7 +382,7 @@ public class SoundManager : MonoBehaviour
 					fxAudioSource = cameraRef.AddComponent<AudioSource>();
 				}
 				
-				if(!stopAllSounds)
+				if(!allSoundsMuted)
 				{
 					fxAudioSource.volume = maxVolume * fxVolume;				
 				}
@@ -410,7 +410,7 @@ public class SoundManager : MonoBehaviour
 	{
 		Debug.Log("START LOOP SOUND");
 		
-		loopAudioSource.clip = (AudioClip)soundName;
+		loopAudioSource.clip = (AudioClip)loadedSound;
 		loopAudioSource.loop = loop;
 		loopAudioSource.playOnAwake = true;
 		loopAudioSource.Play();		
@@ -442,7 +442,7 @@ public class SoundManager : MonoBehaviour
 	{
 		Debug.Log("MUTE ALL SOUNDS");
 		
-		stopAllSounds = true;
+		allSoundsMuted = true;
 		
 		//music and sfxs needs a loop to check result in every frame and count down in the fadeout functions
 		
@@ -536,11 +536,11 @@ public class SoundManager : MonoBehaviour
 			}
 		}
 		
-		AudioSource[] _sound;
+		AudioSource[] audioSources;
 		
-		_sound = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+		audioSources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
 		
-		foreach(AudioSource singleSound in _sound)
+		foreach(AudioSource singleSound in audioSources)
 		{
 			singleSound.Stop();
 		}
@@ -552,9 +552,9 @@ public class SoundManager : MonoBehaviour
 	{
 		Debug.Log ("RESUME ALL SOUNDS");
 		
-		if (stopAllSounds)
+		if (allSoundsMuted)
 		{
-			stopAllSounds = false;
+			allSoundsMuted = false;
 
 			loopAudioSource.Play();
 			
@@ -611,20 +611,20 @@ public class SoundManager : MonoBehaviour
 
 	private void FadeInSound(AudioSource targetAudioSource , float fadeTime)
 	{
-		float volumeType;
+		float channelVolume;
 
 		if(targetAudioSource == loopAudioSource)
 		{
-			volumeType = musicVolume;
+			channelVolume = musicVolume;
 		}
 		else
 		{
-			volumeType = fxVolume;
+			channelVolume = fxVolume;
 		}
 		
-		if (!stopAllSounds)
+		if (!allSoundsMuted)
 		{
-			if (targetAudioSource.volume  <  maxVolume*volumeType)
+			if (targetAudioSource.volume  <  maxVolume*channelVolume)
 			{
 				targetAudioSource.volume += Time.deltaTime / fadeTime;				
 			}
