@@ -12,23 +12,23 @@ public class ChangeSpriteButtonStates : MonoBehaviour {
 
 	SpriteRenderer BG;
 
-	bool buttonPressed = false;
+	bool buttonHovered = false;
 
 	void OnEnable()
 	{
-		ButtonEvents.onButtonHovered += ButtonPressed;
+		ButtonEvents.onButtonHovered += ButtonHovered;
 	}
 
 	void OnDisable()
 	{
-		ButtonEvents.onButtonHovered -= ButtonPressed;
+		ButtonEvents.onButtonHovered -= ButtonHovered;
 	}
 
-	void ButtonPressed(string name)
+	void ButtonHovered(string name)
 	{
 		if (name == this.gameObject.name) 
 		{
-			buttonPressed = true;
+			buttonHovered = true;
 		}
 	}
 
@@ -41,7 +41,7 @@ public class ChangeSpriteButtonStates : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if (buttonPressed) {
+		if (buttonHovered) {
 		
 			if (BG.sprite != hoverTexture) {
 				BG.sprite = hoverTexture;
@@ -53,6 +53,6 @@ public class ChangeSpriteButtonStates : MonoBehaviour {
 			}
 		}
 
-		buttonPressed = false;
+		buttonHovered = false;
 	}
 }

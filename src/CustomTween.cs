@@ -29,7 +29,7 @@ public class CustomTween: MonoBehaviour {
 		tweenValues.Add("easetype", easeType);
 		tweenValues.Add("islocal", isLocal);
 		tweenValues.Add("looptype", loopType);
-		tweenValues.Add("oncomplete", (string)OnCompleteMethod);
+		tweenValues.Add("oncomplete", OnCompleteMethod);
 
 		if (onCompleteTarget == null) {
 			tweenValues.Add ("oncompletetarget", this.gameObject);
@@ -89,7 +89,7 @@ public class CustomTween: MonoBehaviour {
 		tweenValues.Add("name", customTweenName);
 		tweenValues.Add("easetype",easeType);
 		tweenValues.Add("islocal", isLocal);
-		tweenValues.Add("oncomplete", (string)OnCompleteMethod);
+		tweenValues.Add("oncomplete", OnCompleteMethod);
 
 		if (onCompleteTarget == null) {
 			tweenValues.Add ("oncompletetarget", this.gameObject);

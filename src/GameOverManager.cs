@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class GameOverManager : MonoBehaviour{
 	//sprites
-	SpriteRenderer totalCoinsText;
-	SpriteRenderer levelCoinsText;
-	SpriteRenderer distanceText;
+	SpriteRenderer totalCoinsLabel;
+	SpriteRenderer levelCoinsLabel;
+	SpriteRenderer distanceLabel;
 	Sprite[] Sprites;
 	
 	public static int restarts = 0;
@@ -29,9 +29,9 @@ public class GameOverManager : MonoBehaviour{
 
 		SaveManager.CloudSave();
 
-		totalCoinsText = GameObject.Find ("TotalCoinsLabel").GetComponent<SpriteRenderer> ();
-		levelCoinsText = GameObject.Find ("LevelCoinsLabel").GetComponent<SpriteRenderer> ();
-		distanceText = GameObject.Find ("DistanceLabel").GetComponent<SpriteRenderer> ();
+		totalCoinsLabel = GameObject.Find ("TotalCoinsLabel").GetComponent<SpriteRenderer> ();
+		levelCoinsLabel = GameObject.Find ("LevelCoinsLabel").GetComponent<SpriteRenderer> ();
+		distanceLabel = GameObject.Find ("DistanceLabel").GetComponent<SpriteRenderer> ();
 		levelText = GameObject.Find ("LevelText").GetComponent<TextMesh> ();
 		//textul daca nu e english
 		if (TextManager.currentLanguage != SuportedLanguages.EN) {
@@ -60,9 +60,9 @@ public class GameOverManager : MonoBehaviour{
 				labelWidth = 0.80f;
 				textWidth = 0.64f;
 			}
-			totalCoinsText.transform.localScale = new Vector3 (textWidth, textWidth, textWidth);
-			levelCoinsText.transform.localScale = new Vector3 (labelWidth, labelWidth, labelWidth);
-			distanceText.transform.localScale = new Vector3 (labelWidth, labelWidth, labelWidth);
+			totalCoinsLabel.transform.localScale = new Vector3 (textWidth, textWidth, textWidth);
+			levelCoinsLabel.transform.localScale = new Vector3 (labelWidth, labelWidth, labelWidth);
+			distanceLabel.transform.localScale = new Vector3 (labelWidth, labelWidth, labelWidth);
 			levelText.transform.localScale = new Vector3 (labelWidth, labelWidth, labelWidth);
 
 		}
@@ -191,10 +191,10 @@ public class GameOverManager : MonoBehaviour{
 		ProjectReferences.GameManagerRef.ShowMenu(gameObject);
 	}
 	
-	void UpdateSprite(string spriteName, SpriteRenderer obj){
-		foreach(Sprite sprit in Sprites) {
-			if(sprit.name == spriteName) {
-				obj.sprite = sprit;
+	void UpdateSprite(string spriteName, SpriteRenderer spriteRenderer){
+		foreach(Sprite sprite in Sprites) {
+			if(sprite.name == spriteName) {
+				spriteRenderer.sprite = sprite;
 			}
 		}
 	}

@@ -50,7 +50,7 @@ public class GenericPopup : PopupManager {
 		}
 	}
 	
-	public override void ButtonPressedPopupManager1 (KeyCode keycode){
+	public override void KeyPressedPopupManager (KeyCode keycode){
 		if(ProjectReferences.InputManagerRef.mainCamera == ProjectReferences.popupCameraRef) {
 			if(keycode == KeyCode.Escape) {
 

@@ -55,12 +55,12 @@ public class InGameInterface : MonoBehaviour
 		ProjectReferences.CustomTweenRef.CustomTweenType("MoveTo", this.infoBar, 0f, 105f, 0f, 0.5f, iTween.EaseType.easeOutElastic, true, "LevelShown", base.gameObject, 0f, string.Empty);
 	}
 
-	public void ShowTutorial(string currentLevel)
+	public void ShowTutorial(string tutorialText)
 	{
 		Debug.Log("SHOW TUTORIAL");
 		this.allowDisable = false;
 		ProjectReferences.popupCameraRef.SetActive(true);
-		this.infoBarText.text = currentLevel;
+		this.infoBarText.text = tutorialText;
 		this.infoBar.transform.localPosition = new Vector3(0f, 107f, 0f);
 		this.infoBarPicture.SetActive(false);
 		ProjectReferences.CustomTweenRef.CustomTweenType("MoveTo", this.infoBar, 0f, 105f, 0f, 1f, iTween.EaseType.easeOutElastic, true, "OnCompleteTween", null, 0f, string.Empty);
@@ -132,14 +132,14 @@ public class InGameInterface : MonoBehaviour
 		ProjectReferences.TimeManagerRef.UpdateTime(valueToAdd);
 	}
 
-	public void SetHealth(float healthPercent)
+	public void SetHealth(float lostHealthFraction)
 	{
 		UnityEngine.Debug.Log("SET HEALTH");
-		if (healthPercent < 0.02f)
+		if (lostHealthFraction < 0.02f)
 		{
-			healthPercent = 0.02f;
+			lostHealthFraction = 0.02f;
 		}
-		if (healthPercent > 0.75)
+		if (lostHealthFraction > 0.75)
 		{
 			if (!this.healthAnimationActive)
 			{
@@ -152,18 +152,18 @@ public class InGameInterface : MonoBehaviour
 			this.healthBar.gameObject.transform.parent.GetComponent<Animation>().enabled = false;
 			this.healthAnimationActive = false;
 		}
-		this.healthBar.GetComponent<Renderer>().material.SetFloat("_Cutoff", healthPercent);
+		this.healthBar.GetComponent<Renderer>().material.SetFloat("_Cutoff", lostHealthFraction);
 	}
 
 	public void UpdateHealth(float valueToAdd)
 	{
-		float num = this.healthBar.GetComponent<Renderer>().material.GetFloat("_Cutoff");
-		num = (ProjectReferences.maxLife - (ProjectReferences.maxLife * num - valueToAdd)) / ProjectReferences.maxLife;
-		if (num > 0.98)
+		float healthBarValue = this.healthBar.GetComponent<Renderer>().material.GetFloat("_Cutoff");
+		healthBarValue = (ProjectReferences.maxLife - (ProjectReferences.maxLife * healthBarValue - valueToAdd)) / ProjectReferences.maxLife;
+		if (healthBarValue > 0.98)
 		{
-			num = 0.98f;
+			healthBarValue = 0.98f;
 		}
-		this.healthBar.GetComponent<Renderer>().material.SetFloat("_Cutoff", 1f - num);
+		this.healthBar.GetComponent<Renderer>().material.SetFloat("_Cutoff", 1f - healthBarValue);
 		ProjectReferences.CarControllerRef.UpdateCarLife();
 	}
 

@@ -25,13 +25,13 @@ public class NotEnoughMoneyPopup : PopupManager
 
     }
 
-    void UpdateSprite(string spriteName, SpriteRenderer obj)
+    void UpdateSprite(string spriteName, SpriteRenderer spriteRenderer)
     {
-        foreach (Sprite t in Sprites)
+        foreach (Sprite sprite in Sprites)
         {
-            if (t.name == spriteName)
+            if (sprite.name == spriteName)
             {
-                obj.sprite = t;
+                spriteRenderer.sprite = sprite;
             }
         }
 

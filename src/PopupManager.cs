@@ -58,13 +58,13 @@ public class PopupManager : MonoBehaviour {
 	public virtual void EnableInterface() {
 		Debug.Log ("EnablePopupManager add click actions");
 		ButtonEvents.onButtonClick += PerformClickActionsPopupManager;
-		KeyEvents.onKeyPressed += ButtonPressedPopupManager1;
+		KeyEvents.onKeyPressed += KeyPressedPopupManager;
 	}
 
 	public virtual void DisableInterface() {
 		Debug.Log ("DISABLE POPUP MANAGER remove click actions");
 		ButtonEvents.onButtonClick -= PerformClickActionsPopupManager;
-		KeyEvents.onKeyPressed -= ButtonPressedPopupManager1;
+		KeyEvents.onKeyPressed -= KeyPressedPopupManager;
 	}
 
 	public virtual void PerformClickActionsPopupManager(string buttonName) {
@@ -75,7 +75,7 @@ public class PopupManager : MonoBehaviour {
 		}
 	}
 
-	public virtual void ButtonPressedPopupManager1(KeyCode keycode) {
+	public virtual void KeyPressedPopupManager(KeyCode keycode) {
 		if (ProjectReferences.InputManagerRef.mainCamera == ProjectReferences.popupCameraRef) {
 			if (keycode == KeyCode.Escape) {
 				ClosePopup ();
