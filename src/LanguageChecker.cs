@@ -30,8 +30,8 @@ public class LanguageChecker : MonoBehaviour
 
     private float characterSize;
 
-    private bool auto = false;
-    private int nr = 0;
+    private bool languageCycleStarted = false;
+    private int languageIndex = 0;
 
     void Start()
     {
@@ -47,9 +47,9 @@ public class LanguageChecker : MonoBehaviour
         //changing language
         if (autoChangeLanguage)
         {
-            if (auto == false)
+            if (languageCycleStarted == false)
             {
-                auto = true;
+                languageCycleStarted = true;
                 // The flag keeps this from being scheduled again every frame, and the first step
                 // fires after speed seconds.
                 InvokeRepeating("ChangeLanguage", speed, speed);
@@ -73,15 +73,15 @@ public class LanguageChecker : MonoBehaviour
 
     void ChangeLanguage()
     {
-        nr++;
-        // Wraps after 13, so the steps run 1, 2 … 13, 0, 1.
-        if(nr>13)
+        languageIndex++;
+        // Wraps after AR (13), so the steps run 1, 2 … 13, 0, 1.
+        if(languageIndex>(int)SuportedLanguages.AR)
         {
-            nr = 0;
+            languageIndex = 0;
         }
 
 
-        TextManager.currentLanguage = (SuportedLanguages)nr;
+        TextManager.currentLanguage = (SuportedLanguages)languageIndex;
         currentLanguage = TextManager.currentLanguage;
     }
 }

@@ -189,21 +189,21 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     private void UpdateCamera()
     {
-        float clampedLevelSpeed;
+        float cameraTarget;
 
         //camera Pozition
-        clampedLevelSpeed = minCameraPoz + levelSpeed * (maxCameraPoz - minCameraPoz) / maxLevelSpeed;
+        cameraTarget = minCameraPoz + levelSpeed * (maxCameraPoz - minCameraPoz) / maxLevelSpeed;
 
-        clampedLevelSpeed = Mathf.Lerp(ProjectReferences.mainCameraRef.transform.position.y, clampedLevelSpeed, 4f * Time.deltaTime);
+        cameraTarget = Mathf.Lerp(ProjectReferences.mainCameraRef.transform.position.y, cameraTarget, 4f * Time.deltaTime);
 
-        ProjectReferences.mainCameraRef.transform.position = new Vector3(ProjectReferences.initialCameraPoz.x, clampedLevelSpeed, ProjectReferences.initialCameraPoz.z);
+        ProjectReferences.mainCameraRef.transform.position = new Vector3(ProjectReferences.initialCameraPoz.x, cameraTarget, ProjectReferences.initialCameraPoz.z);
 
         //camera Rotation
-        clampedLevelSpeed = minCameraRot + levelSpeed * (maxCameraRot - minCameraRot) / maxLevelSpeed;
+        cameraTarget = minCameraRot + levelSpeed * (maxCameraRot - minCameraRot) / maxLevelSpeed;
 
-        clampedLevelSpeed = Mathf.Lerp(ProjectReferences.mainCameraRef.transform.localEulerAngles.x, clampedLevelSpeed, 4f * Time.deltaTime);
+        cameraTarget = Mathf.Lerp(ProjectReferences.mainCameraRef.transform.localEulerAngles.x, cameraTarget, 4f * Time.deltaTime);
 
-        ProjectReferences.mainCameraRef.transform.localEulerAngles = new Vector3(clampedLevelSpeed, ProjectReferences.initialCameraRot.y, ProjectReferences.initialCameraRot.z);
+        ProjectReferences.mainCameraRef.transform.localEulerAngles = new Vector3(cameraTarget, ProjectReferences.initialCameraRot.y, ProjectReferences.initialCameraRot.z);
     }
 
     /// <summary>
@@ -420,8 +420,7 @@ public class LevelManager : MonoBehaviour
                 ProjectReferences.distanceToNextCoinBonus += 5f;
                 ProjectReferences.distanceToNextLifeBonus += 5f;
 
-                string s = ProjectReferences.currentLevel.ToString();
-                ProjectReferences.InGameInterfaceRef.ShowLevel(s);
+                ProjectReferences.InGameInterfaceRef.ShowLevel(ProjectReferences.currentLevel.ToString());
 
                 ProjectReferences.SoundManagerRef.AddFxSound("New_Level", 1, false);
 

@@ -20,11 +20,10 @@ public class ReplayBonusManager {
 			return consecutiveDays.ToString();
 		}
 
-		System.DateTime oldDate =  System.DateTime.Now;
-		long temp = System.Convert.ToInt64 (PlayerPrefs.GetString ("sysString"));
-		System.DateTime newDate = System.DateTime.FromBinary (temp);
+		System.DateTime now =  System.DateTime.Now;
+		System.DateTime savedDate = System.DateTime.FromBinary (System.Convert.ToInt64 (PlayerPrefs.GetString ("sysString")));
 		
-		System.TimeSpan difference = oldDate.Subtract(newDate);
+		System.TimeSpan difference = now.Subtract(savedDate);
 		
 		if(PlayerPrefs.HasKey("consecutiveDays")){
 			consecutiveDays = PlayerPrefs.GetInt("consecutiveDays");
@@ -42,13 +41,11 @@ public class ReplayBonusManager {
 			return consecutiveDays.ToString();
 		}
 
-		newDate = newDate.AddHours (24);
+		savedDate = savedDate.AddHours (24);
 
-		difference = newDate.Subtract(oldDate);
+		difference = savedDate.Subtract(now);
 
-		string timeToWait = string.Format("{0:D2}:{1:D2}:{2:D2}", difference.Hours, difference.Minutes, difference.Seconds);
-		
-		return timeToWait;
+		return string.Format("{0:D2}:{1:D2}:{2:D2}", difference.Hours, difference.Minutes, difference.Seconds);
 	}
 
 	public static void SaveTime(SaveManager.SavedItems saveName)
@@ -64,17 +61,16 @@ public class ReplayBonusManager {
 			return true;
 		}
 
-		System.DateTime oldDate =  System.DateTime.Now;
-		long temp = System.Convert.ToInt64 (PlayerPrefs.GetString (saveName.ToString()));
-		System.DateTime newDate = System.DateTime.FromBinary (temp);
+		System.DateTime now =  System.DateTime.Now;
+		System.DateTime savedDate = System.DateTime.FromBinary (System.Convert.ToInt64 (PlayerPrefs.GetString (saveName.ToString())));
 
-		System.TimeSpan difference = oldDate.Subtract(newDate);
+		System.TimeSpan difference = now.Subtract(savedDate);
 
 		if(difference.TotalHours >= hours){
 			return true;
 		}
 
-		difference = newDate.AddHours (hours).Subtract(oldDate);
+		difference = savedDate.AddHours (hours).Subtract(now);
 		
 		timeToWait = string.Format("{0:D2}:{1:D2}:{2:D2}", difference.Hours, difference.Minutes, difference.Seconds);
 		

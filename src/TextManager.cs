@@ -16,8 +16,8 @@ public class TextManager{
 
 	public static void SetCurrentLanguage(SuportedLanguages currentLang)
 	{
-        var languages = System.Enum.GetValues(typeof(SuportedLanguages));
-        foreach (SuportedLanguages lang in languages)
+        var languageValues = System.Enum.GetValues(typeof(SuportedLanguages));
+        foreach (SuportedLanguages lang in languageValues)
         {
             if (lang.ToString() == currentLang.ToString())
             {
@@ -186,7 +186,7 @@ public class TextManager{
             temporaryWord += words[counter] + " ";
             mesh.text = temporaryWord;
             Vector3 tempRotation = mesh.transform.eulerAngles;
-            mesh.transform.eulerAngles = new Vector3(0, 0, 0);
+            mesh.transform.eulerAngles = Vector3.zero;
             float tempWidth = mesh.GetComponent<Renderer>().bounds.size.x;
             mesh.transform.eulerAngles = tempRotation;
             if (tempWidth > width)
@@ -249,7 +249,7 @@ public class TextManager{
                     temporaryWord += translation[counter];
                     mesh.text = temporaryWord;
                     Vector3 tempRotation = mesh.transform.eulerAngles;
-                    mesh.transform.eulerAngles = new Vector3(0, 0, 0);
+                    mesh.transform.eulerAngles = Vector3.zero;
                     float tempWidth = mesh.GetComponent<Renderer>().bounds.size.x;
                     mesh.transform.eulerAngles = tempRotation;
                     if (tempWidth > mesh.gameObject.GetComponent<Collider>().bounds.size.x)
@@ -275,7 +275,7 @@ public class TextManager{
                     temporaryWord += words[counter] + " ";
                     mesh.text = temporaryWord;
                     Vector3 tempRotation = mesh.transform.eulerAngles;
-                    mesh.transform.eulerAngles = new Vector3(0, 0, 0);
+                    mesh.transform.eulerAngles = Vector3.zero;
                     float tempWidth = mesh.GetComponent<Renderer>().bounds.size.x;
                     mesh.transform.eulerAngles = tempRotation;
                     if (tempWidth > mesh.gameObject.GetComponent<Collider>().bounds.size.x)
@@ -297,11 +297,11 @@ public class TextManager{
 
     }
 
-    public static void GetTextToMatchCollider(string stringId, TextMesh mesh)
+    public static void GetTextToMatchCollider(string text, TextMesh mesh)
     {
         string finalWord = string.Empty;
         string temporaryWord = string.Empty;
-        string translation = stringId;
+        string translation = text;
         string[] words = translation.Split(' ');
         mesh.text = translation;
         int safety = 0;
@@ -319,7 +319,7 @@ public class TextManager{
                     temporaryWord += translation[counter];
                     mesh.text = temporaryWord;
                     Vector3 tempRotation = mesh.transform.eulerAngles;
-                    mesh.transform.eulerAngles = new Vector3(0, 0, 0);
+                    mesh.transform.eulerAngles = Vector3.zero;
                     float tempWidth = mesh.GetComponent<Renderer>().bounds.size.x;
                     mesh.transform.eulerAngles = tempRotation;
                     if (tempWidth > mesh.gameObject.GetComponent<Collider>().bounds.size.x)
@@ -345,7 +345,7 @@ public class TextManager{
                     temporaryWord += words[counter] + " ";
                     mesh.text = temporaryWord;
                     Vector3 tempRotation = mesh.transform.eulerAngles;
-                    mesh.transform.eulerAngles = new Vector3(0, 0, 0);
+                    mesh.transform.eulerAngles = Vector3.zero;
                     float tempWidth = mesh.GetComponent<Renderer>().bounds.size.x;
                     mesh.transform.eulerAngles = tempRotation;
                     if (tempWidth > mesh.gameObject.GetComponent<Collider>().bounds.size.x)
@@ -445,12 +445,12 @@ public class TextManager{
 
     }
 
-    public static void GetTextToMatchCollider(string stringId, BitmapFontLabel mesh, GameObject[] bitmapFonts)
+    public static void GetTextToMatchCollider(string text, BitmapFontLabel mesh, GameObject[] bitmapFonts)
     {
 
         string finalWord = string.Empty;
         string temporaryWord = string.Empty;
-        string translation = stringId;
+        string translation = text;
         string[] words = translation.Split(' ');
 
         if (currentLanguage == SuportedLanguages.EN)
@@ -607,7 +607,7 @@ public class TextManager{
                     temporaryWord += translation[counter];
                     mesh.text = temporaryWord;
                     Vector3 tempRotation = mesh.transform.eulerAngles;
-                    mesh.transform.eulerAngles = new Vector3(0, 0, 0);
+                    mesh.transform.eulerAngles = Vector3.zero;
                     float tempWidth = mesh.GetComponent<Renderer>().bounds.size.x;
                     mesh.transform.eulerAngles = tempRotation;
                     if (tempWidth > width)
@@ -635,7 +635,7 @@ public class TextManager{
                     temporaryWord += words[counter] + " ";
                     mesh.text = temporaryWord;
                     Vector3 tempRotation = mesh.transform.eulerAngles;
-                    mesh.transform.eulerAngles = new Vector3(0, 0, 0);
+                    mesh.transform.eulerAngles = Vector3.zero;
                     float tempWidth = mesh.GetComponent<Renderer>().bounds.size.x;
                     mesh.transform.eulerAngles = tempRotation;
                     if (tempWidth > width)
@@ -736,7 +736,7 @@ public class TextManager{
                     temporaryWord += translation[counter];
                     mesh.text = temporaryWord;
                     Vector3 tempRotation = mesh.transform.eulerAngles;
-                    mesh.transform.eulerAngles = new Vector3(0, 0, 0);
+                    mesh.transform.eulerAngles = Vector3.zero;
                     float tempWidth = mesh.GetComponent<Renderer>().bounds.size.x;
                     mesh.transform.eulerAngles = tempRotation;
                     if (tempWidth > width)
@@ -764,7 +764,7 @@ public class TextManager{
                     temporaryWord += words[counter] + " ";
                     mesh.text = temporaryWord;
                     Vector3 tempRotation = mesh.transform.eulerAngles;
-                    mesh.transform.eulerAngles = new Vector3(0, 0, 0);
+                    mesh.transform.eulerAngles = Vector3.zero;
                     float tempWidth = mesh.GetComponent<Renderer>().bounds.size.x;
                     mesh.transform.eulerAngles = tempRotation;
                     if (tempWidth > width)

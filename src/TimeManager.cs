@@ -73,8 +73,6 @@ public class TimeManager : MonoBehaviour
 			timeToFormat = TimeSpan.FromSeconds(timeInSeconds);
 		}
 
-		string timeText = string.Format("{0:D2}:{1:D2}", timeToFormat.Minutes, timeToFormat.Seconds);
-
-		return timeText;
+		return string.Format("{0:D2}:{1:D2}", timeToFormat.Minutes, timeToFormat.Seconds);
 	}
 }
